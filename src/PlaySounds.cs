@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlaySounds : MonoBehaviour {
+	
+	public AudioClip[] sounds;
+	
+	void Awake () 
+	{
+	}
+}

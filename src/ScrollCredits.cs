@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class ScrollCredits : MonoBehaviour 
+{
+	public TextAsset creditsText;
+	public GUISkin terrorSkin;
+	
+	public float speed = 1;
+	
+	private string credits = string.Empty;
+	private TextMesh textMesh;
+	
+	void Start () 
+	{
+		if(creditsText)
+		{
+			credits = creditsText.text;
+				
+			textMesh = GetComponent<TextMesh>();
+			textMesh.text = credits;
+		}
+	}
+	
+	void Update () 
+	{
+		if(Application.isPlaying) 
+		{
+			transform.position += Vector3.up * speed * Time.deltaTime;
+		}
+	}
+}
