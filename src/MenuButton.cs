@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum MenuOption
-{
-	Resume,
-	Menu,
-	Options,
-	Restart,
-	Continue
-}
-
 public class MenuButton : UIElement 
 {
 	public MenuOption option;

@@ -194,7 +194,7 @@ public class SplytManager : MonoBehaviour {
 	
 	}
 
-	public static void SendEvent(string eventName, Dictionary<string, object> properties){
+	public static void SendEvent(string eventName, Dictionary<string, object> properties = null){
 		Mixpanel.SendEvent (eventName, properties);
 	}
 
@@ -306,7 +306,7 @@ public class SplytManager : MonoBehaviour {
 		SendEvent (eventName, properties);
 	}
 
-	public static void ItemViewedPowerup(string name, int cost){
+	public static void ItemViewedPowerup(string name, float cost){
 		string eventName = "Item Viewed";
 		Dictionary<string, object> properties = new Dictionary<string, object> ();
 		properties.Add ("Viewed Item was", name);

@@ -10,6 +10,8 @@ public class Unicorn : TowerBase
 
 	public float slowage = 0.5f;
 
+	public static int maxPairs;
+
 	public GameObject rainbow;
 
 	private GameObject monsterAttacking;
