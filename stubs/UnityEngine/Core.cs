@@ -186,7 +186,20 @@ namespace UnityEngine
 		[NonSerialized] bool active = true;
 		[NonSerialized] internal int sceneId;
 		public int layer;
-		public string tag = "Untagged";
+		[NonSerialized] string tagName = "Untagged";
+
+		/// <summary>The project's tags (Unity's project settings); the host fills them.</summary>
+		public static readonly List<string> definedTags = new List<string>();
+
+		public string tag
+		{
+			get { return tagName; }
+			set
+			{
+				if (definedTags.Count > 0 && !definedTags.Contains(value)) Debug.LogError("Tag: " + value + " is not defined.");
+				else tagName = value;
+			}
+		}
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)

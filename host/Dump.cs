@@ -1,0 +1,99 @@
+// The host's text dumps: the screen (IMGUI controls of the last frame, uGUI buttons and texts,
+// text meshes), the player prefs, and the state of a night.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Dump
+	{
+		public static string Screen()
+		{
+			StringBuilder sb = new StringBuilder("--- screen: " + Application.loadedLevelName + " ---\n");
+			foreach (GUIRecord r in GUI.drawn)
+				if (r.kind != "texture" && !(r.kind == "label" && r.text.Length == 0))
+					sb.Append("[" + r.kind + "] " + Flat(r.text) + "\n");
+			foreach (GameObject go in Player.AllObjects())
+			{
+				if (!go.activeInHierarchy || !Shown(go.transform)) continue;
+				Button button = go.GetComponent<Button>();
+				if (button != null)
+				{
+					Text label = go.GetComponentInChildren<Text>();
+					sb.Append("[ui button] " + go.name + (label != null && label.enabled ? ": " + Flat(label.text) : "") + (Session.Clickable(button) ? "" : " (off)") + "\n");
+				}
+				Text text = go.GetComponent<Text>();
+				if (text != null && text.enabled && text.text.Length > 0 && go.transform.parent?.GetComponent<Button>() == null)
+					sb.Append("[ui text] " + go.name + ": " + Flat(text.text) + "\n");
+				TextMesh mesh = go.GetComponent<TextMesh>();
+				if (mesh != null && mesh.text.Length > 0)
+					sb.Append("[text mesh] " + go.name + ": " + Flat(mesh.text) + "\n");
+				GUIText guiText = go.GetComponent<GUIText>();
+				if (guiText != null && guiText.enabled && guiText.text.Length > 0)
+					sb.Append("[gui text] " + go.name + ": " + Flat(guiText.text) + "\n");
+			}
+			return sb.ToString().TrimEnd();
+		}
+
+		/// <summary>Not hidden by a disabled canvas or a transparent canvas group above it.</summary>
+		static bool Shown(Transform t)
+		{
+			for (; t != null; t = t.parent)
+			{
+				Canvas canvas = t.GetComponent<Canvas>();
+				if (canvas != null && !canvas.enabled) return false;
+				CanvasGroup group = t.GetComponent<CanvasGroup>();
+				if (group != null && group.alpha <= 0f) return false;
+			}
+			return true;
+		}
+
+		static string Flat(string s) { return s == null ? "" : s.Replace("\n", " / "); }
+
+		public static string Prefs()
+		{
+			StringBuilder sb = new StringBuilder("--- prefs ---\n");
+			foreach (KeyValuePair<string, object> p in PlayerPrefs.All())
+				sb.Append(p.Key + " = " + (p.Value is float f ? f.ToString(CultureInfo.InvariantCulture) : p.Value) + "\n");
+			return sb.ToString().TrimEnd();
+		}
+
+		static string Cell(Vector3 p) { return "(" + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.z) + ")"; }
+
+		public static string State()
+		{
+			StringBuilder sb = new StringBuilder("--- state ---\n");
+			sb.Append("scene " + Application.loadedLevel + " " + Application.loadedLevelName + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture) + ", time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture) + "\n");
+			if (NightManager.instance == null) return sb.ToString().TrimEnd();
+
+			Night night = NightManager.instance.night;
+			sb.Append("caps " + CapManager.caps);
+			if (AnxietyCounter.instance != null) sb.Append(", anxiety " + AnxietyCounter.instance.anxiety + "/" + AnxietyCounter.maxAnxiety);
+			sb.Append(", wave " + (night.currentWaveIndex + 1) + "/" + night.waves.Length);
+			if (MonsterCounter.instance != null) sb.Append(", counted " + MonsterCounter.instance.deadMonsters + " (total " + MonsterCounter.instance.totalCount + ")");
+			sb.Append(NightManager.instance.nightOver ? ", night over" : "");
+			sb.Append("\n");
+			foreach (MonsterBase m in Object.FindObjectsOfType<MonsterBase>())
+				sb.Append("monster " + m.name + " cell " + Cell(m.transform.position) + (m.CompareTag("Monster") ? "" : " (leaving)") + "\n");
+			foreach (TowerBase t in Object.FindObjectsOfType<TowerBase>())
+				if (t.isPlaced) sb.Append("tower " + t.towerName + " cell " + Cell(t.transform.position) + " upgrades " + t.upgradeCount + " fireDelay " + t.fireDelay.ToString("0.###", CultureInfo.InvariantCulture) + "\n");
+			GridManager grid = Object.FindObjectOfType<GridManager>();
+			if (grid != null && grid.paths != null)
+				for (int i = 0; i < grid.paths.Length; i++)
+					if (grid.paths[i] != null)
+						sb.Append("path " + i + ": " + string.Join(" ", grid.paths[i].Select(p => "(" + p.x + "," + p.z + ")")) + "\n");
+			if (Grid.points != null)
+			{
+				List<string> occupied = new List<string>();
+				foreach (GridPt p in Grid.points)
+					if (p != null && p.occupied) occupied.Add("(" + p.x + "," + p.z + ")");
+				sb.Append("occupied cells: " + (occupied.Count == 0 ? "none" : string.Join(" ", occupied)) + "\n");
+			}
+			return sb.ToString().TrimEnd();
+		}
+	}
+}
