@@ -84,7 +84,7 @@ namespace Host
 					case "up": Pointer(Num(args[0]), Num(args[1]), false); break;
 					case "tapworld": TapWorld(Num(args[0]), Num(args[1])); break;
 					case "key": Key(arg); break;
-					case "slider": SetSlider(args[0], Num(args[1])); break;
+					case "slider": SetSlider(arg.Substring(0, Math.Max(0, arg.LastIndexOf(' '))).TrimEnd(), Num(args[args.Length - 1])); break;
 					case "pref": SetPref(args[0], arg.Substring(args[0].Length).Trim()); break;
 					case "load": Player.LoadScene(arg); Frame(); break;
 					case "screen": Print(Dump.Screen()); break;
