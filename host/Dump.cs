@@ -32,6 +32,9 @@ namespace Host
 				TextMesh mesh = go.GetComponent<TextMesh>();
 				if (mesh != null && mesh.text.Length > 0)
 					sb.Append("[text mesh] " + go.name + ": " + Flat(mesh.text) + "\n");
+				GUITexture picture = go.GetComponent<GUITexture>();
+				if (picture != null && picture.enabled)
+					sb.Append("[gui texture] " + go.name + ": " + (picture.texture != null ? picture.texture.name : "") + "\n");
 				GUIText guiText = go.GetComponent<GUIText>();
 				if (guiText != null && guiText.enabled && guiText.text.Length > 0)
 					sb.Append("[gui text] " + go.name + ": " + Flat(guiText.text) + "\n");
@@ -68,6 +71,12 @@ namespace Host
 		{
 			StringBuilder sb = new StringBuilder("--- state ---\n");
 			sb.Append("scene " + Application.loadedLevel + " " + Application.loadedLevelName + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture) + ", time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture) + "\n");
+			foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
+				if (source.isPlaying) sb.Append("playing " + source.clip.name + " on " + source.name + " at volume " + source.volume.ToString("0.###", CultureInfo.InvariantCulture) + "\n");
+			FMOD_StudioEventEmitter fmod = Camera.main != null ? Camera.main.GetComponent<FMOD_StudioEventEmitter>() : null;
+			if (fmod != null)
+				foreach (string p in fmod.ParameterNames())
+					sb.Append("fmod " + p + " = " + fmod.GetValue(p).ToString(CultureInfo.InvariantCulture) + "\n");
 			if (NightManager.instance == null) return sb.ToString().TrimEnd();
 
 			Night night = NightManager.instance.night;

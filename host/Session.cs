@@ -35,6 +35,7 @@ namespace Host
 			{
 				Player.RegisterScene(-1, "Preload", () => Persistent.Build());
 				Player.LoadScene("Preload");
+				Frame();
 			}
 			Player.LoadScene(scene);
 			Frame();

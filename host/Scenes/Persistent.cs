@@ -11,11 +11,13 @@ namespace Host
 	{
 		public static void Build(string sceneName = null)
 		{
+			// The canvas first: its Update copies the sliders before OptionsManager's Update reads
+			// the copies in the same frame (the project's script order).
+			BuildOptionsCanvas();
+
 			GameObject options = Kit.Obj("OptionsManager");
 			Kit.Audio(options, "Click", 0.2f);
 			options.Add<OptionsManager>();
-
-			BuildOptionsCanvas();
 
 			PowerUpInventory inventory = Kit.Obj("PowerUpInventory").Add<PowerUpInventory>();
 			inventory.flashLight.CooldownTime = 10f;

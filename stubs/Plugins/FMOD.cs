@@ -22,6 +22,12 @@ public class FMOD_StudioEventEmitter : MonoBehaviour
 		return 0f;
 	}
 
+	// The names of the parameters the game set, for the host's dump.
+	public IEnumerable<string> ParameterNames()
+	{
+		return parameterValues != null ? parameterValues.Keys : (IEnumerable<string>)new string[0];
+	}
+
 	internal void StoreValue(string name, float value)
 	{
 		if (parameterValues == null)

@@ -145,9 +145,17 @@ namespace UnityEngine
 			Record("texture", TextureName(image), position);
 		}
 
-		// Nobody drags here: the value comes back as it went in.
+		// A pending click point inside the slider moves the thumb there, as dragging it there
+		// does; otherwise the value comes back as it went in.
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
 		{
+			Rect screenRect = ToScreen(position);
+			if (pendingClickPoint.HasValue && screenRect.Contains(pendingClickPoint.Value))
+			{
+				value = Mathf.Lerp(leftValue, rightValue, (pendingClickPoint.Value.x - screenRect.x) / screenRect.width);
+				pendingClickPoint = null;
+				s_ClickConsumed = true;
+			}
 			Record("slider", value.ToString(System.Globalization.CultureInfo.InvariantCulture), position);
 			return value;
 		}
