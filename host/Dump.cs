@@ -1,5 +1,5 @@
-// The host's text dumps: the screen (IMGUI controls of the last frame, uGUI buttons and texts,
-// text meshes), the player prefs, and the state of a night.
+// The host's text dumps: the screen (IMGUI controls of the last frame, uGUI buttons, texts and
+// images, text meshes, pictures with their screen point), the player prefs, and the state of a night.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -35,6 +35,19 @@ namespace Host
 				GUIText guiText = go.GetComponent<GUIText>();
 				if (guiText != null && guiText.enabled && guiText.text.Length > 0)
 					sb.Append("[gui text] " + go.name + ": " + Flat(guiText.text) + "\n");
+				Image image = go.GetComponent<Image>();
+				if (image != null && image.enabled && image.sprite != null)
+					sb.Append("[image] " + go.name + ": " + image.sprite.name + "\n");
+				GUITexture guiTexture = go.GetComponent<GUITexture>();
+				if (guiTexture != null && guiTexture.enabled && guiTexture.texture != null)
+					sb.Append("[image] " + go.name + ": " + guiTexture.texture.name + "\n");
+				Renderer renderer = go.GetComponent<Renderer>();
+				Texture texture = renderer != null && renderer.enabled && renderer.sharedMaterial != null ? renderer.sharedMaterial.mainTexture : null;
+				if (texture != null && Camera.main != null)
+				{
+					Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+					sb.Append("[image] " + go.name + ": " + texture.name + " at (" + Mathf.RoundToInt(p.x) + ", " + Mathf.RoundToInt(p.y) + ")\n");
+				}
 			}
 			return sb.ToString().TrimEnd();
 		}

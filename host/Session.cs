@@ -85,7 +85,7 @@ namespace Host
 					case "tapworld": TapWorld(Num(args[0]), Num(args[1])); break;
 					case "key": Key(arg); break;
 					case "slider": SetSlider(args[0], Num(args[1])); break;
-					case "pref": SetPref(args[0], arg.Substring(args[0].Length).Trim()); break;
+					case "pref": SetPref(arg); break;
 					case "load": Player.LoadScene(arg); Frame(); break;
 					case "screen": Print(Dump.Screen()); break;
 					case "prefs": Print(Dump.Prefs()); break;
@@ -183,11 +183,17 @@ namespace Host
 			Frame();
 		}
 
-		static void SetPref(string key, string value)
+		/// <summary>pref KEY VALUE; a key with spaces is quoted, and a quoted value is set as a string.</summary>
+		static void SetPref(string arg)
 		{
+			int split = arg.StartsWith("\"") ? arg.IndexOf('"', 1) + 1 : arg.IndexOf(' ');
+			if (split <= 0) split = arg.Length;
+			string key = arg.Substring(0, split).Trim('"'), value = arg.Substring(split).Trim();
+			if (key.Length == 0) throw new FormatException();
 			int i;
 			float f;
-			if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) PlayerPrefs.SetInt(key, i);
+			if (value.Length > 1 && value.StartsWith("\"") && value.EndsWith("\"")) PlayerPrefs.SetString(key, value.Substring(1, value.Length - 2));
+			else if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) PlayerPrefs.SetInt(key, i);
 			else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) PlayerPrefs.SetFloat(key, f);
 			else PlayerPrefs.SetString(key, value);
 			PlayerPrefs.Save();

@@ -122,7 +122,7 @@ public class LevelSelectNew : MonoBehaviour
 
 		DisableRooms ();
 
-		starScore = PlayerPrefs.GetInt ("Bedroom Tutorial Stars");
+		starScore = PlayerPrefs.GetInt ("BedroomTutorialstars");
 		for(int i = 0; i < 3; i++)
 		{
 			if(starScore > i)
@@ -209,7 +209,7 @@ public class LevelSelectNew : MonoBehaviour
 
 		if(roomName == "Tutorial")
 		{
-			starScore = PlayerPrefs.GetInt ("Bedroom Tutorial Stars");
+			starScore = PlayerPrefs.GetInt ("BedroomTutorialstars");
 		}
 		else
 		{
@@ -225,11 +225,11 @@ public class LevelSelectNew : MonoBehaviour
 				{
 					if(starScore > j)
 					{
-						GameObject.Find ("Round "+ (i+1).ToString () + " Star "+ (j+1).ToString ()).GetComponent<Image>().sprite = spriteArray[0];
+						GameObject.Find ("Round "+ (i+1).ToString () + " Star "+ (j+1).ToString ()).GetComponent<Image>().sprite = spriteArray[1];
 					}
 					else
 					{
-						GameObject.Find ("Round "+ (i+1).ToString () + " Star "+ (j+1).ToString ()).GetComponent<Image>().sprite = spriteArray[1];
+						GameObject.Find ("Round "+ (i+1).ToString () + " Star "+ (j+1).ToString ()).GetComponent<Image>().sprite = spriteArray[0];
 					}
 				}
 				if (i == 0) 

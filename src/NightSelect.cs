@@ -2,7 +2,7 @@
  * Sets up one night tile on the level-select screen. Start finds the parent RoomSelect and the
  * scene's FullLevelSelect and takes the scene name from the room's levelNames. It then works out a
  * running level number across all rooms and adds a lock icon if that level is beyond the saved
- * highestUnlock. Last, it picks the tile texture from the saved star count. OnClicked repeats the
+ * highestUnlock. Last, it picks the tile texture from the saved star count. A tap (OnMouseDown) repeats the
  * same unlock test before loading the scene named room plus night, and it depends on levelNumber,
  * which only Start sets.
  */
@@ -167,7 +167,7 @@ public class NightSelect : MonoBehaviour {
 		
 	}
 
-	void OnClicked()
+	void OnMouseDown()
 	{
 		if(roomName == "Bedroom"){
 				
