@@ -136,15 +136,13 @@ namespace Host
 		[Scene("RoomSelection")]
 		static void BuildRoomSelection(string sceneName)
 		{
-			RoomSelection rooms = Kit.Obj("Room Selection").Add<RoomSelection>();
-			rooms.terrorskin = Kit.Skin("Terror");
-			rooms.lockIcon = Kit.Texture("Lock");
-			rooms.unlockIcon = Kit.Texture("Unlock");
-
+			// NightSelection starts first: it finds "Room Selection" before RoomSelection's Start
+			// hides "Night Selection" until a room is chosen.
 			NightSelection nights = Kit.Obj("Night Selection").Add<NightSelection>();
-			nights.terrorskin = rooms.terrorskin;
-			nights.lockIcon = rooms.lockIcon;
-			nights.unlockIcon = rooms.unlockIcon;
+			RoomSelection rooms = Kit.Obj("Room Selection").Add<RoomSelection>();
+			nights.terrorskin = rooms.terrorskin = Kit.Skin("Terror");
+			nights.lockIcon = rooms.lockIcon = Kit.Texture("Lock");
+			nights.unlockIcon = rooms.unlockIcon = Kit.Texture("Unlock");
 			nights.nextIcon = Kit.Texture("Next");
 			nights.previousIcon = Kit.Texture("Previous");
 			for (int n = 1; n <= 6; n++)
