@@ -86,7 +86,7 @@ namespace Host
 					case "tapworld": TapWorld(Num(args[0]), Num(args[1])); break;
 					case "key": Key(arg); break;
 					case "slider": SetSlider(arg.Substring(0, Math.Max(0, arg.LastIndexOf(' '))).TrimEnd(), Num(args[args.Length - 1])); break;
-					case "pref": SetPref(args[0], arg.Substring(args[0].Length).Trim()); break;
+					case "pref": SetPref(arg); break;
 					case "load": Player.LoadScene(arg); Frame(); break;
 					case "screen": Print(Dump.Screen()); break;
 					case "prefs": Print(Dump.Prefs()); break;
@@ -184,11 +184,19 @@ namespace Host
 			Frame();
 		}
 
-		static void SetPref(string key, string value)
+		/// <summary>KEY VALUE; a key with spaces goes in double quotes, and a value in double quotes stays a string.</summary>
+		static void SetPref(string arg)
 		{
+			bool quoted = arg.StartsWith("\"");
+			int end = quoted ? arg.IndexOf('"', 1) : arg.IndexOf(' ');
+			if (end < 0) end = arg.Length;
+			string key = quoted ? arg.Substring(1, end - 1) : arg.Substring(0, end);
+			string value = end < arg.Length ? arg.Substring(end + 1).Trim() : "";
+			if (key.Length == 0) throw new FormatException();
 			int i;
 			float f;
-			if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) PlayerPrefs.SetInt(key, i);
+			if (value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"') PlayerPrefs.SetString(key, value.Substring(1, value.Length - 2));
+			else if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) PlayerPrefs.SetInt(key, i);
 			else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) PlayerPrefs.SetFloat(key, f);
 			else PlayerPrefs.SetString(key, value);
 			PlayerPrefs.Save();

@@ -289,7 +289,7 @@ public class SplytManager : MonoBehaviour {
 		PlayerPrefs.SetInt("Total Gold Accumulated", 0);
 		PlayerPrefs.SetInt ("Flash Freeze Purchased", 0);
 		PlayerPrefs.SetInt ("Rewind Purchased", 0);
-		PlayerPrefs.SetInt ("Flaslight Purchased", 0);
+		PlayerPrefs.SetInt ("Flashlight Purchased", 0);
 		PlayerPrefs.Save ();
 	}
 
