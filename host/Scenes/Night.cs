@@ -63,7 +63,7 @@ namespace Host
 			NightScene night = new NightScene { name = sceneName, level = Array.IndexOf(BuildList.Names, sceneName), data = data };
 
 			night.mainCamera = Kit.MainCamera(new Vector3(5.5f, 20f, 4f), new Vector3(90f, 0f, 0f), 5.5f);
-			night.mainCamera.gameObject.Add<Animation>()["Thunder"].speed = 1f;
+			night.mainCamera.gameObject.Add<Animation>();
 			GameObject uiCamera = Kit.Obj("UI Camera", new Vector3(1000f, 0f, 0f));
 			uiCamera.Add<Camera>().orthographicSize = 1f;
 			night.uiCamera = uiCamera.transform;
@@ -130,7 +130,6 @@ namespace Host
 			fonts.mainSkin = Kit.Skin("Night");
 			fonts.normalFont = Kit.Font("Normal");
 			fonts.smallFont = Kit.Font("Small");
-			Kit.Obj("AchievementsManager").Add<AchievementsManager>();
 
 			GameObject go = Kit.Obj("NightManager");
 			Kit.Audio(go, "Sunrise", 3f);
@@ -214,11 +213,11 @@ namespace Host
 			}
 
 			GameObject lights = Kit.Obj("Lights");
-			lights.Add<Animation>()["Thunder"].speed = 1f;
+			lights.Add<Animation>();
 			Light roomLight = Kit.Obj("Room Light", new Vector3(5.5f, 10f, 4f), lights.transform).Add<Light>();
 			roomLight.color = new Color(0.2f, 0.2f, 0.5f);
 			GameObject sun = Kit.Obj("Sunrise");
-			sun.Add<Animation>()["Thunder"].speed = 1f;
+			sun.Add<Animation>();
 			sun.Add<Projector>().material = Kit.Material("Sunrise");
 			Sunrise sunrise = sun.Add<Sunrise>();
 			sunrise.roomLight = roomLight;
@@ -237,7 +236,7 @@ namespace Host
 					Kit.Audio(door, "Door Creak");
 					door.Add<BedroomDoorOpen>();
 					GameObject cat = Kit.Obj("CatClock", new Vector3(12f, 0f, 8f));
-					cat.Add<Animation>()["Tick"].speed = 1f;
+					cat.Add<Animation>();
 					cat.Add<CatClock>();
 					break;
 				case "LivingRoom":
@@ -253,10 +252,14 @@ namespace Host
 					break;
 				case "attic":
 					Kit.Obj("Top", new Vector3(12f, 0f, 8f)).Add<RotateTop>();
-					Kit.Obj("Rainbow").Add<Renderer>().gameObject.Add<RainbowScroll>();
+					GameObject rainbow = Kit.Obj("Rainbow", new Vector3(12f, 0f, 0f));
+					rainbow.Add<Renderer>();
+					rainbow.Add<RainbowScroll>();
 					break;
 				default:
-					Kit.Obj(room + " Clutter", new Vector3(12f, 0f, 1f)).Add<Renderer>().gameObject.Add<RenderOrder>();
+					GameObject clutter = Kit.Obj(room + " Clutter", new Vector3(12f, 0f, 1f));
+					clutter.Add<Renderer>();
+					clutter.Add<RenderOrder>();
 					break;
 			}
 		}
