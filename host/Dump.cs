@@ -41,9 +41,6 @@ namespace Host
 				Image image = go.GetComponent<Image>();
 				if (image != null && image.enabled && image.sprite != null)
 					sb.Append("[image] " + go.name + ": " + image.sprite.name + "\n");
-				GUITexture guiTexture = go.GetComponent<GUITexture>();
-				if (guiTexture != null && guiTexture.enabled && guiTexture.texture != null)
-					sb.Append("[image] " + go.name + ": " + guiTexture.texture.name + "\n");
 				Renderer renderer = go.GetComponent<Renderer>();
 				Texture texture = renderer != null && renderer.enabled && renderer.sharedMaterial != null ? renderer.sharedMaterial.mainTexture : null;
 				if (texture != null && Camera.main != null)
