@@ -1,0 +1,30 @@
+// Analytics, Facebook and platform services (issue 14): what the game sends through the stand-ins.
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class ServicesTests
+{
+	static string[] Log(string ev)
+	{
+		return File.ReadAllLines(Path.Combine(Game.DataPath, "analytics.log")).Where(l => l.Contains("\"event\":\"" + ev + "\"")).ToArray();
+	}
+
+	[Fact]
+	public void FirstStartRecordsTheInstallAndASecondStartDoesNot()
+	{
+		Game.Start();
+		Assert.Equal(1, PlayerPrefs.GetInt("FirstUse"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Sessions"));
+		Assert.True(PlayerPrefs.HasKey("FirstTryGarage3"));
+		Assert.Single(Log("Install"));
+		Assert.Single(Log("GameOpened"));
+
+		Session.Stop();
+		Game.Start("0", Game.DataPath);
+		Assert.Equal(2, PlayerPrefs.GetInt("Sessions"));
+		Assert.Single(Log("Install"));
+	}
+}
