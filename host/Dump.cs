@@ -31,10 +31,10 @@ namespace Host
 					sb.Append("[ui text] " + go.name + ": " + Flat(text.text) + "\n");
 				TextMesh mesh = go.GetComponent<TextMesh>();
 				if (mesh != null && mesh.text.Length > 0)
-					sb.Append("[text mesh] " + go.name + ": " + Flat(mesh.text) + "\n");
+					sb.Append("[text mesh] " + go.name + ": " + Flat(mesh.text) + " (y " + go.transform.position.y.ToString("F2", CultureInfo.InvariantCulture) + ")\n");
 				GUITexture picture = go.GetComponent<GUITexture>();
 				if (picture != null && picture.enabled)
-					sb.Append("[gui texture] " + go.name + ": " + (picture.texture != null ? picture.texture.name : "") + "\n");
+					sb.Append("[gui texture] " + go.name + ": " + (picture.texture != null ? picture.texture.name : "") + " " + picture.color + "\n");
 				GUIText guiText = go.GetComponent<GUIText>();
 				if (guiText != null && guiText.enabled && guiText.text.Length > 0)
 					sb.Append("[gui text] " + go.name + ": " + Flat(guiText.text) + "\n");
