@@ -47,6 +47,7 @@ public class TowerUp : TowerMenu {
 	    if (tb.upgradeCount < tb.upgrades.Length && tb.upgrades[tb.upgradeCount].cost <= CapManager.caps && tb.upgrades[tb.upgradeCount].ApplyUpgrade(tb))
 	    {
 	        tb.upgradeCount++;
+	        SplytManager.OnTowerUpgrade();
             Instantiate(upgradeEffect, tb.transform.position, Quaternion.identity);
 	    }
 	}

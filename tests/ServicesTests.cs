@@ -27,4 +27,17 @@ public class ServicesTests
 		Assert.Equal(2, PlayerPrefs.GetInt("Sessions"));
 		Assert.Single(Log("Install"));
 	}
+
+	[Fact]
+	public void ANightsResultReachesTheLogWithItsStars()
+	{
+		Game.Start("BedroomNight1");
+		Game.Run("wait 46");
+
+		Assert.Contains("\"Level Playing\":\"BedroomNight1\"", Assert.Single(Log("Game:Play")));
+		string result = Assert.Single(Log("Game:Results"));
+		Assert.Contains("\"Result\":\"Win\"", result);
+		Assert.Contains("\"Number of Stars: \":2", result);
+		Assert.Equal(1, PlayerPrefs.GetInt("FirstTryBedroomNight1"));
+	}
 }

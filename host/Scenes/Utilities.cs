@@ -1,5 +1,6 @@
 // Scenes of their own for the helpers no build-list scene holds: "AdditiveLoad" adds the scene
-// "AdditivePart" on waking; "DEVMODE" and "ScreenShot" each hold that developer tool (DEVMODE with a "DEV MODE" label).
+// "AdditivePart" on waking; "DEVMODE" and "ScreenShot" each hold that developer tool (DEVMODE with a
+// "DEV MODE" label). Every night holds the debug LightNuke (Fire2: right mouse button or left Alt).
 using UnityEngine;
 
 namespace Host
@@ -24,6 +25,12 @@ namespace Host
 			GameObject go = Kit.Obj(sceneName);
 			if (sceneName == "ScreenShot") go.Add<ScreenShot>();
 			else go.Add<DEVMODE>().gameObject.Add<TextMesh>().text = "DEV MODE";
+		}
+
+		[NightPart]
+		static void LightNuke(NightScene night)
+		{
+			Kit.Obj("LightNuke").Add<LightNuke>();
 		}
 	}
 }
