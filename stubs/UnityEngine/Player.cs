@@ -96,7 +96,10 @@ namespace UnityEngine
 
 		internal static void RequestLoad(Scene scene, bool additive)
 		{
-			if (scene != null) loadRequests.Add(new KeyValuePair<Scene, bool>(scene, additive));
+			if (scene == null) return;
+			// A later LoadLevel in the same frame replaces an earlier one, as in Unity.
+			if (!additive) loadRequests.RemoveAll(r => !r.Value);
+			loadRequests.Add(new KeyValuePair<Scene, bool>(scene, additive));
 		}
 
 		/// <summary>Loads a scene at once (the host's start and its load command).</summary>
