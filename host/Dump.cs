@@ -43,9 +43,13 @@ namespace Host
 					sb.Append("[image] " + go.name + ": " + image.sprite.name + "\n");
 				Renderer renderer = go.GetComponent<Renderer>();
 				Texture texture = renderer != null && renderer.enabled && renderer.sharedMaterial != null ? renderer.sharedMaterial.mainTexture : null;
-				if (texture != null && Camera.main != null)
+				// A picture under a camera (the UI Camera's buttons) is seen through that camera.
+				Camera cam = Camera.main;
+				for (Transform t = go.transform.parent; t != null; t = t.parent)
+					if (t.GetComponent<Camera>() != null) { cam = t.GetComponent<Camera>(); break; }
+				if (texture != null && cam != null)
 				{
-					Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+					Vector3 p = cam.WorldToScreenPoint(go.transform.position);
 					sb.Append("[image] " + go.name + ": " + texture.name + " at (" + Mathf.RoundToInt(p.x) + ", " + Mathf.RoundToInt(p.y) + ")\n");
 				}
 			}
@@ -95,6 +99,11 @@ namespace Host
 			sb.Append(", wave " + (night.currentWaveIndex + 1) + "/" + night.waves.Length);
 			if (MonsterCounter.instance != null) sb.Append(", counted " + MonsterCounter.instance.deadMonsters + " (total " + MonsterCounter.instance.totalCount + ")");
 			sb.Append(NightManager.instance.nightOver ? ", night over" : "");
+			sb.Append("\n");
+			GameObject casey = GameObject.Find("Casey");
+			PathScroll[] lines = Object.FindObjectsOfType<PathScroll>();
+			sb.Append("grid lines shown " + lines.Count(l => l.GetComponent<LineRenderer>().enabled) + "/" + lines.Length);
+			if (casey != null) sb.Append(", Casey's animator speed " + casey.GetComponent<Animator>().speed.ToString("0.###", CultureInfo.InvariantCulture));
 			sb.Append("\n");
 			foreach (MonsterBase m in Object.FindObjectsOfType<MonsterBase>())
 				sb.Append("monster " + m.name + " cell " + Cell(m.transform.position) + (m.CompareTag("Monster") ? "" : " (leaving)") + "\n");

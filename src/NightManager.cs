@@ -310,7 +310,7 @@ public class NightManager : MonoBehaviour {
 					if(night.TimeUntilWaveStarts() < 0.1f) {
 						countdownClockHourHand.transform.localEulerAngles = Vector3.zero;
 						countdownClockMinuteHand.transform.localEulerAngles = Vector3.zero;
-						GameObject.Find("CountDownClock").GetComponent<Animation>().Play();
+						countdownClock.GetComponent<Animation>().Play();
 						if(null != clockSounds[0] && !clockSounds[0].GetComponent<AudioSource>().isPlaying ) {
 							clockSounds[0].GetComponent<AudioSource>().volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
 							clockSounds[0].GetComponent<AudioSource>().Play();
