@@ -50,7 +50,8 @@ namespace Host
 				if (texture != null && cam != null)
 				{
 					Vector3 p = cam.WorldToScreenPoint(go.transform.position);
-					sb.Append("[image] " + go.name + ": " + texture.name + " at (" + Mathf.RoundToInt(p.x) + ", " + Mathf.RoundToInt(p.y) + ")\n");
+					Color tint = renderer.sharedMaterial.color;
+					sb.Append("[image] " + go.name + ": " + texture.name + " at (" + Mathf.RoundToInt(p.x) + ", " + Mathf.RoundToInt(p.y) + ")" + (tint != Color.white ? " tint " + tint : "") + "\n");
 				}
 			}
 			return sb.ToString().TrimEnd();

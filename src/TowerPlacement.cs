@@ -192,7 +192,7 @@ public class TowerPlacement : MonoBehaviour
 						TowerSell towerSell = FindObjectOfType<TowerSell>();
 						TowerUp towerUp = FindObjectOfType<TowerUp>();
 						if(towerSell != null) {
-							if(tutorial.speaking) {
+							if(tutorial != null && tutorial.speaking) {
 								return;
 							}
 							
@@ -206,7 +206,7 @@ public class TowerPlacement : MonoBehaviour
 						}
 						
 						if(towerUp != null) {
-							if(tutorial.speaking) {
+							if(tutorial != null && tutorial.speaking) {
 								return;
 							}
 

@@ -209,7 +209,7 @@ namespace Host
 			{
 				GameObject pool = Kit.Obj(name + " Pool");
 				Kit.Audio(pool, name, 0.3f);
-				pool.Add<ObjectPool>().prefab = Kit.Prefab(name, go => go.Add<Renderer>());
+				pool.Add<ObjectPool>().prefab = Kit.Prefab(name, go => { go.Add<Renderer>(); go.Add<Animator>(); });
 			}
 
 			GameObject lights = Kit.Obj("Lights");

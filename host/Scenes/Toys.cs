@@ -46,6 +46,7 @@ namespace Host
 				tower.range = kind.range;
 				tower.fireDelay = kind.fireDelay;
 				tower.description = key;
+				tower.prefab = Kit.Prefab(key + " Preview", p => p.Add<SpriteRenderer>().sprite = Kit.Sprite(key));
 				if (key != "Blocks") tower.rangeIndicator = range;
 				int levels = key == "Blocks" ? 0 : key == "Light House" ? 2 : 3;
 				tower.upgrades = new TowerUpgrade[levels];
