@@ -107,7 +107,10 @@ namespace Host
 			if (casey != null) sb.Append(", Casey's animator speed " + casey.GetComponent<Animator>().speed.ToString("0.###", CultureInfo.InvariantCulture));
 			sb.Append("\n");
 			foreach (MonsterBase m in Object.FindObjectsOfType<MonsterBase>())
-				sb.Append("monster " + m.name + " cell " + Cell(m.transform.position) + (m.CompareTag("Monster") ? "" : " (leaving)") + "\n");
+			{
+				MonsterMovement move = m.GetComponent<MonsterMovement>();
+				sb.Append("monster " + m.name + " cell " + Cell(m.transform.position) + (move != null ? " speed " + move.speed.ToString("0.###", CultureInfo.InvariantCulture) : "") + (m.CompareTag("Monster") ? "" : " (leaving)") + "\n");
+			}
 			foreach (TowerBase t in Object.FindObjectsOfType<TowerBase>())
 				if (t.isPlaced) sb.Append("tower " + t.towerName + " cell " + Cell(t.transform.position) + " upgrades " + t.upgradeCount + " fireDelay " + t.fireDelay.ToString("0.###", CultureInfo.InvariantCulture) + "\n");
 			GridManager grid = Object.FindObjectOfType<GridManager>();

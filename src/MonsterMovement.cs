@@ -46,6 +46,7 @@ public class MonsterMovement : MonoBehaviour {
 
 		this.tag = "Monster";
 		monsterBase = GetComponent<MonsterBase>();
+		oldSpeed = speed;
 
 		timeSpawned = Time.time; //for animating the spawn
 		originalScale = transform.localScale; //for animating the spawn

@@ -29,7 +29,6 @@ namespace Host
 			return Kit.Prefab(key, go =>
 			{
 				go.layer = 9;
-				go.tag = "Monster";
 				go.Add<SphereCollider>().radius = 0.3f;
 				GameObject sprite = Kit.Obj("Sprite", go.transform);
 				sprite.Add<SpriteRenderer>().sprite = Kit.Sprite(key);
@@ -39,6 +38,7 @@ namespace Host
 				monster.spriteChild = sprite;
 				monster.deathSounds = new[] { Kit.Clip(key + " Death") };
 				monster.deathObject = DeathObject(monster is BossBase);
+				monster.TeddyDamage = 2f;
 				if (monster is Spider spider)
 				{
 					GameObject eyes = Kit.Obj("Eyes", sprite.transform);

@@ -34,6 +34,10 @@ namespace Host
 				go.Add<DestroyAfterTime>().delay = 0.25f;
 			});
 
+			// Every shot takes a muzzle flash, every Robot attack up to five bolts, each for 0.6 s.
+			foreach (string pool in new[] { "Muzzleflash Pool", "Lightning Pool" })
+				GameObject.Find(pool).GetComponent<ObjectPool>().poolSize = 40;
+
 			GameObject bar = Kit.Obj("TowerBar", night.mainCanvas.transform);
 			TowerOptionsViewController options = bar.Add<TowerOptionsViewController>();
 			for (int i = 0; i < options.Options.Length; i++)

@@ -16,8 +16,8 @@ namespace Host
 		{
 			("Soldier", typeof(Soldier), 6, 2.5f, 0.25f), ("Penguin", typeof(Penguin), 10, 2.5f, 1f),
 			("Teddy", typeof(Teddy), 12, 3f, 0.5f), ("Blocks", typeof(Blocks), 2, 0f, 1f),
-			("Firetruck", typeof(FireTruck), 14, 2.5f, 0.2f), ("Robot", typeof(Robot), 16, 3f, 0.5f),
-			("Unicorn", typeof(Unicorn), 30, 2f, 0.5f), ("Light House", typeof(LightHouse), 15, 3f, 1f),
+			("Firetruck", typeof(FireTruck), 14, 2.5f, 0.2f), ("Robot", typeof(Robot), 16, 3f, 1f),
+			("Unicorn", typeof(Unicorn), 30, 2.5f, 0.5f), ("Light House", typeof(LightHouse), 15, 3f, 1f),
 			("Helicopter", typeof(Helicopter), 18, 3f, 0.25f)
 		};
 
@@ -109,7 +109,7 @@ namespace Host
 				case LightHouse house:
 					house.lightLocations = new GameObject[3];
 					for (int i = 0; i < 3; i++) house.lightLocations[i] = model.transform.GetChild(i).gameObject;
-					house.lightRange = new[] { 1.5f, 2f, 2.5f };
+					house.lightRange = new[] { 2.5f, 3f, 3.5f };
 					house.smokeParticle = Kit.Prefab("Smoke", go => go.Add<ParticleSystem>());
 					break;
 			}
