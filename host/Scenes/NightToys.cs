@@ -57,7 +57,7 @@ namespace Host
 				keys = manager.towerUnlocks.Select(t => t.key).ToList();
 			for (int i = 0; i < keys.Count; i++)
 			{
-				TowerUI icon = night.PlaceUI<TowerUI>(keys[i], new Vector2(0.3f + 0.08f * i, 0.06f), new Vector2(0.06f, 0.1f));
+				TowerUI icon = night.PlaceUI<TowerUI>(keys[i], new Vector2(0.22f + 0.08f * i, 0.06f), new Vector2(0.06f, 0.1f));
 				// TowerUI.Start scales the icon to twice maxSize: a collider of one screen in UI
 				// units then covers maxSize.
 				icon.GetComponent<BoxCollider>().size = new Vector3(16f / 9f, 1f, 0.1f);
