@@ -134,7 +134,7 @@ namespace Host
 		}
 
 		/// <summary>A short effect that removes itself (DestroyAfterTime).</summary>
-		public static GameObject Effect(string name, bool sound)
+		static GameObject Effect(string name, bool sound)
 		{
 			return Kit.Prefab(name, go =>
 			{
