@@ -67,16 +67,5 @@ namespace Host
 			ff.fastForward = Kit.Texture("FastForward");
 			ff.fasterForward = Kit.Texture("FasterForward");
 		}
-
-		/// <summary>Presses reach the UIElements through InputManager and TowerPlacement (UIManager.CheckUIClick);
-		/// the toys' part (issue 5) owns them, so these are added only where no part has.</summary>
-		[NightPart(1000)]
-		static void Input(NightScene night)
-		{
-			if (Object.FindObjectOfType<InputManager>() == null)
-				night.mainCamera.gameObject.Add<InputManager>();
-			if (Object.FindObjectOfType<TowerPlacement>() == null)
-				night.uiCamera.gameObject.Add<TowerPlacement>();
-		}
 	}
 }
