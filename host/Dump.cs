@@ -106,6 +106,8 @@ namespace Host
 			sb.Append("grid lines shown " + lines.Count(l => l.GetComponent<LineRenderer>().enabled) + "/" + lines.Length);
 			if (casey != null) sb.Append(", Casey's animator speed " + casey.GetComponent<Animator>().speed.ToString("0.###", CultureInfo.InvariantCulture));
 			sb.Append("\n");
+			if (PowerUpInventory.Instance != null)
+				sb.Append("power-up slots: " + string.Join(", ", PowerUpInventory.Instance.slots.Select(p => p == null ? "none" : p.GetType().Name)) + "\n");
 			foreach (MonsterBase m in Object.FindObjectsOfType<MonsterBase>())
 			{
 				MonsterMovement move = m.GetComponent<MonsterMovement>();

@@ -192,9 +192,9 @@ public class PowerUpInventory : MonoBehaviour {
 
 	public static int GetPowerupCount(string name)
 	{
-		if (name == "Freeze") return FreezeCount;
-		if (name == "Flashlight") return FlashlightCount;
-		if (name == "Rewind") return RewindCount;
+		if (name == "Freeze") return Instance.freeze.Uses;
+		if (name == "Flashlight") return Instance.flashLight.Uses;
+		if (name == "Rewind") return Instance.rewind.Uses;
 
 		return 0;
 	}
