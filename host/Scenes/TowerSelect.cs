@@ -101,8 +101,8 @@ namespace Host
 			{
 				string field = key.Replace(" ", "");
 				Set(data, field + "Prefab", Toys.Prefab(key));
-				Set(data, field + "Icon", Kit.Texture(key));
-				Set(data, field + "Sprite", Kit.Sprite(key));
+				Set(data, field + "Icon", Kit.Texture(key + " Icon"));
+				Set(data, field + "Sprite", Kit.Sprite(key + " Icon"));
 				Set(data, (key == "Blocks" ? "Block" : field) + "Desc", key + ": a toy that keeps the monsters from the bed.");
 			}
 		}
