@@ -23,7 +23,8 @@ public class TowerSelectTests
 
 		Assert.Equal("LivingRoom1", Application.loadedLevelName);
 		Assert.Equal("Soldier,Teddy,/", PlayerPrefs.GetString("ChosenTowers"));
-		Assert.Equal(new[] { "Soldier", "Teddy" }, TowerSelector.ParseSelectedTowers().Select(k => TowerData.GetTower(k).prefab.name));
+		Assert.Equal(new[] { "Soldier", "Teddy" }, Object.FindObjectsOfType<TowerOption>().Select(o => o.TowerName));
+		Assert.Equal(new[] { "Soldier", "Teddy" }, Object.FindObjectOfType<TowerManager>().towerUnlocks.Select(t => t.prefab.name));
 		Assert.Equal("Rewind,Freeze", Slots());
 		Assert.Equal(0, Player.exceptionCount);
 	}
