@@ -39,8 +39,8 @@ namespace Host
 				if (guiText != null && guiText.enabled && guiText.text.Length > 0)
 					sb.Append("[gui text] " + go.name + ": " + Flat(guiText.text) + "\n");
 				Image image = go.GetComponent<Image>();
-				if (image != null && image.enabled && image.sprite != null)
-					sb.Append("[image] " + go.name + ": " + image.sprite.name + "\n");
+				if (image != null && image.enabled && image.sprite != null && image.color.a > 0f)
+					sb.Append("[image] " + go.name + ": " + image.sprite.name + (image.fillAmount < 1f ? " fill " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "\n");
 				Renderer renderer = go.GetComponent<Renderer>();
 				Texture texture = renderer != null && renderer.enabled && renderer.sharedMaterial != null ? renderer.sharedMaterial.mainTexture : null;
 				// A picture under a camera (the UI Camera's buttons) is seen through that camera.
