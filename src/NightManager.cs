@@ -359,7 +359,7 @@ public class NightManager : MonoBehaviour {
 		int realWave = Mathf.Clamp(index, 0, night.waves.Length);
 		night.currentWaveIndex = realWave;
 		int newIndex = night.waves.Length;
-		if(night.bossWave != null)
+		if(night.bossWave != null && night.bossWave.boss != null)
 			newIndex--;
 		for(int i = realWave; i < newIndex; i++)
 			night.waves[i] = new RegularWave(night.regularWaves[i]);

@@ -19,7 +19,7 @@ public abstract class PowerUp
 		set { PlayerPrefs.SetInt(PlayerPrefID, value); PlayerPrefs.Save(); }
 	}
 
-	public float CooldownTimeRemaining { get { return _cooldownTimer; } }
+	public float CooldownTimeRemaining { get { return CooldownTime - _cooldownTimer; } }
 
 	public void UpdateCooldown()
 	{

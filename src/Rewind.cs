@@ -35,6 +35,7 @@ public class Rewind : PowerUp
 		archives = new WaveArchive[NightManager.instance.night.waves.Length];
 		archives[0] = new WaveArchive(AnxietyCounter.instance.anxiety, CapManager.caps, new List<TowerBase> ());
 		archiveCount = 1;
+		rewindIndex = 0;
 	}
 
 	public void WaveBegan(int waveIndex) {
@@ -63,8 +64,8 @@ public class Rewind : PowerUp
 		AnxietyCounter.instance.anxiety = archives [rewindIndex].startAnxiety;
 		AnxietyCounter.instance.ForceUpdateGraphic();
 		
-		rewindIndex = Mathf.Clamp (rewindIndex - rewindCount, 0, archives.Length);
 		archiveCount = rewindIndex + 1;
+		rewindIndex = Mathf.Clamp (rewindIndex - rewindCount, 0, archives.Length);
 	}
 
 	bool TowerIsInArchive(int archiveIndex, TowerBase t) {

@@ -41,7 +41,7 @@ namespace Host
 			PowerUpSlotViewController slot = button.gameObject.Add<PowerUpSlotViewController>();
 			slot.ButtonComp = button;
 			slot.CountText = Kit.Text(button.transform, "Count");
-			slot.CoolDownImage = Kit.Image(button.transform, "Cooldown");
+			slot.CoolDownImage = Kit.Image(button.transform, name + " Cooldown");
 			button.onClick.AddListener(() => powerUps.OnPowerUpBtnPressed(slot));
 			return slot;
 		}
@@ -54,7 +54,7 @@ namespace Host
 			controller.PlayerPrefID = prefID;
 			controller.ButtonComp = button;
 			controller.CountText = Kit.Text(button.transform, "Count");
-			controller.CoolDownImage = Kit.Image(button.transform, "Cooldown", Kit.Sprite(name + " Cooldown"));
+			controller.CoolDownImage = Kit.Image(button.transform, name + " Cooldown", Kit.Sprite(name + " Cooldown"));
 			button.onClick.AddListener(() => pressed(controller));
 		}
 

@@ -26,6 +26,7 @@ namespace Host
 			inventory.freeze.Image = Kit.Sprite("Freeze");
 			inventory.rewind.CooldownTime = 10f;
 			inventory.rewind.Image = Kit.Sprite("Rewind");
+			inventory.rewind.rewindCount = 1;
 
 			Kit.Obj("AchievementsManager").Add<AchievementsManager>();
 			Kit.Obj("LevelAchievementTracker").Add<LevelAchievementTracker>();
