@@ -42,20 +42,28 @@ public class PowerUpTests
 		Assert.All(Object.FindObjectsOfType<MonsterMovement>(), m => Assert.Equal(MonsterManager.instance.GetPrefab(m.name.Replace("(Clone)", "")).GetComponent<MonsterMovement>().speed, m.speed));
 	}
 
+	/// <summary>Drags a soldier from the toy bar onto a cell (screen point of the toys' README).</summary>
+	static string Soldier(int x, int z)
+	{
+		string at = (420 + 98.2f * x) + " " + (147 + 98.2f * z);
+		return "click TowerOption1\ndown 960 40\nmove " + at + "\nup " + at + "\nwait 0.1\n";
+	}
+
 	[Fact]
-	public void RewindRestartsTheLastWaveWithItsCapsAndAnxiety()
+	public void RewindRestartsTheLastWaveWithItsCapsAnxietyAndToys()
 	{
 		Game.Start("BedroomNight2");
-		Game.Run("key P\nwait 11\nkey L\nwait 22");
+		Game.Run("key P\n" + Soldier(2, 6) + "wait 19\n" + Soldier(7, 2) + "wait 16\n" + Soldier(8, 7));
 		Night night = NightManager.instance.night;
-		Assert.Equal((2, 29, 3), (night.currentWaveIndex, CapManager.caps, AnxietyCounter.instance.anxiety));
+		Assert.Equal((2, 13, 2, 3), (night.currentWaveIndex, CapManager.caps, AnxietyCounter.instance.anxiety, Object.FindObjectsOfType<TowerBase>().Length));
 
 		Game.Run("key B");
-		Assert.Equal((1, 29, 0), (night.currentWaveIndex, CapManager.caps, AnxietyCounter.instance.anxiety));
+		Assert.Equal((1, 21, 1), (night.currentWaveIndex, CapManager.caps, AnxietyCounter.instance.anxiety));
+		Assert.Equal(new Vector3(2, 0, 6), Object.FindObjectsOfType<TowerBase>().Single().transform.position);
+		Assert.False(Grid.points[7, 2].occupied || Grid.points[8, 7].occupied);
 		Assert.Empty(Object.FindObjectsOfType<MonsterBase>());
+		Assert.Equal(3, night.waves[2].TotalMonsters());
 		Assert.Equal(0, PlayerPrefs.GetInt("Rewind"));
-		Game.Run("wait 21");
-		Assert.Equal((2, 3), (night.currentWaveIndex, Object.FindObjectsOfType<MonsterBase>().Length));
 	}
 }
 
