@@ -30,7 +30,7 @@ namespace Host
 				if (text != null && text.enabled && text.text.Length > 0 && go.transform.parent?.GetComponent<Button>() == null)
 					sb.Append("[ui text] " + go.name + ": " + Flat(text.text) + "\n");
 				TextMesh mesh = go.GetComponent<TextMesh>();
-				if (mesh != null && mesh.text.Length > 0)
+				if (mesh != null && mesh.text.Length > 0 && !Behind(go.transform))
 					sb.Append("[text mesh] " + go.name + ": " + Flat(mesh.text) + " (y " + go.transform.position.y.ToString("F2", CultureInfo.InvariantCulture) + ")\n");
 				GUITexture picture = go.GetComponent<GUITexture>();
 				if (picture != null && picture.enabled)
@@ -68,6 +68,14 @@ namespace Host
 				if (group != null && group.alpha <= 0f) return false;
 			}
 			return true;
+		}
+
+		/// <summary>Behind the camera it sits under (moved out of the UI Camera's view).</summary>
+		static bool Behind(Transform t)
+		{
+			for (Transform p = t.parent; p != null; p = p.parent)
+				if (p.GetComponent<Camera>() != null) return p.GetComponent<Camera>().WorldToScreenPoint(t.position).z < 0f;
+			return false;
 		}
 
 		static string Flat(string s) { return s == null ? "" : s.Replace("\n", " / "); }

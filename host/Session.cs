@@ -111,6 +111,7 @@ namespace Host
 				if (go.name == name && go.activeInHierarchy && (go.GetComponent<Button>() != null || go.GetComponent<IPointerDownHandler>() != null))
 				{ target = go; break; }
 			if (target == null) { Print("no button " + name); Frame(); return; }
+			if (!Reachable(target.transform)) { Print("button " + name + " does not take clicks"); Frame(); return; }
 
 			foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
 				handler.OnPointerDown(new PointerEventData(null));
@@ -126,8 +127,13 @@ namespace Host
 		/// <summary>Whether a uGUI button takes clicks: enabled, interactable, its canvases on.</summary>
 		public static bool Clickable(Button button)
 		{
-			if (!button.isActiveAndEnabled || !button.interactable) return false;
-			for (Transform t = button.transform; t != null; t = t.parent)
+			return button.isActiveAndEnabled && button.interactable && Reachable(button.transform);
+		}
+
+		/// <summary>Its canvases on and letting clicks through.</summary>
+		static bool Reachable(Transform t)
+		{
+			for (; t != null; t = t.parent)
 			{
 				Canvas canvas = t.GetComponent<Canvas>();
 				if (canvas != null && !canvas.enabled) return false;

@@ -85,7 +85,7 @@ public class TowerPlacement : MonoBehaviour
 				if(tutorial.index == 1 || tutorial.index == 3) {
 					tutorial.NextMessage();
 
-					if (tutorial.index == 1) {
+					if (tutorial.index == 2) {
 						if(PlayerPrefs.GetString("TutorialLastStep") == "Began Tutorial") {
 							PlayerPrefs.SetString("TutorialLastStep", "First Soldier Placed");
 							
@@ -97,7 +97,7 @@ public class TowerPlacement : MonoBehaviour
 							PlayerPrefs.Save();
 						}
 					}
-					else if (tutorial.index == 3) {
+					else if (tutorial.index == 4) {
 						if(PlayerPrefs.GetString("TutorialLastStep") == "First Soldier Placed") {
 							PlayerPrefs.SetString("TutorialLastStep", "Second Soldier Placed");
 							

@@ -10,7 +10,7 @@ public class ControlsTests
 	[InlineData("tap 96 994", "tap 250 994", 5f)]
 	public void PauseStopsTheNightAndGivesBackTheEarlierScale(string pause, string fast, float fastScale)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 5\n" + fast + "\n" + pause);
 		Vector3 monster = Object.FindObjectOfType<MonsterBase>().transform.position;
 		string state = Game.Run("wait 1\n" + fast + "\nstate");
@@ -28,7 +28,7 @@ public class ControlsTests
 	[InlineData("tap 250 994", 5f)]
 	public void FastForwardSpeedsTheNightAndSlowsCasey(string fast, float factor)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Animator casey = GameObject.Find("Casey").GetComponent<Animator>();
 		Game.Run("wait 1\n" + fast);
 
@@ -44,7 +44,7 @@ public class ControlsTests
 	[InlineData("tap 1824 994", "tap 960 367")]
 	public void TheMenuPausesAndLeavesForTheMainMenuAtNormalSpeed(string open, string leave)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 1\n" + open);
 
 		Assert.Equal(0f, Time.timeScale);
@@ -56,7 +56,7 @@ public class ControlsTests
 	[Fact]
 	public void ResumingInTheCountdownsLastTenthRingsTheHiddenClock()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 3.9\nclick Pause\nclick Pause\nwait 0.2");
 
 		Assert.Equal(0, Player.exceptionCount);

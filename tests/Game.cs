@@ -22,6 +22,13 @@ public static class Game
 		Session.Start(scene);
 	}
 
+	/// <summary>Starts BedroomNight1 and taps away the Penguin's unlock card, which holds the night.</summary>
+	public static void StartNight1()
+	{
+		Start("BedroomNight1");
+		Run("tap 1500 300");
+	}
+
 	public static string Run(string commands)
 	{
 		string output = "";

@@ -25,7 +25,7 @@ public class NightTests
 	[Fact]
 	public void AWonNightGivesStarsAndCoinsAndContinuesThroughTowerSelection()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		string shown = Game.Run("wait 46\nscreen");
 
 		Assert.Contains("[box] Night complete!", shown);
@@ -45,7 +45,7 @@ public class NightRuleTests
 	[Fact]
 	public void PathsGoAroundWallsAndAvoidABlockedCell()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		GridPt start = Grid.points[0, 4], end = Grid.points[11, 4];
 		var path = Object.FindObjectOfType<GridManager>().paths[0];
 
@@ -70,7 +70,7 @@ public class NightRuleTests
 	[InlineData(7, 2.48832f)]
 	public void ARegularWaveSpawnsItsCountsByKindFromItsSeedWithHealthByWave(int index, float multiplier)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		RegularWave wave = new RegularWave { waveNumbers = new WaveNumbers { DustBunny = 3, Spider = 2 }, seed = 7, spawntime = 1, startDelay = 0, spawnCurve = AnimationCurve.Linear(0, 0, 1, 1) };
 		wave.Initialize(index);
 		wave.Update(0.5f);
@@ -96,7 +96,7 @@ public class NightRuleTests
 	[Fact]
 	public void TheNightsCountersStopAtTheirLimits()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		MonsterCounter monsters = MonsterCounter.instance;
 		for (int i = 0; i < 7; i++) monsters.Increment();
 		Assert.Equal(5, monsters.deadMonsters);
@@ -119,7 +119,7 @@ public class NightRuleTests
 	[Fact]
 	public void CapsPayForWhatTheyCoverAndSellingStopsWithTheNight()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Assert.False(CapManager.Buy(21));
 		Assert.True(CapManager.Buy(20));
 		Assert.Equal(20, SplytManager.totalCapsUsed);
@@ -139,7 +139,7 @@ public class NightRuleTests
 	[InlineData(6, 3, 3, 0)]
 	public void StarsFollowAnxietyAndOnlyNewStarsPay(int anxiety, int starsBefore, int stars, int coins)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		if (starsBefore > 0) PlayerPrefs.SetInt("BedroomNight1stars", starsBefore);
 		for (int i = 0; i < 600 && !NightManager.instance.nightOver; i++) Game.Run("wait 0.1");
 		AnxietyCounter.instance.anxiety = anxiety;

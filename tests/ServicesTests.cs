@@ -31,7 +31,7 @@ public class ServicesTests
 	[Fact]
 	public void ANightsResultReachesTheLogWithItsStars()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 46");
 
 		Assert.Contains("\"Level Playing\":\"BedroomNight1\"", Assert.Single(Log("Game:Play")));

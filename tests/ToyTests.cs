@@ -32,7 +32,7 @@ public class ToyTests
 
 	static TowerBase PlaceSoldier(int x, int z)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1\nclick TowerOption1\n" + Drag("960 40", x, z));
 		return Placed().Single();
 	}
@@ -40,7 +40,7 @@ public class ToyTests
 	[Fact]
 	public void ADraggedToyTakesItsCostAndCellAndThePathGoesAroundIt()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1");
 		GridManager grid = Object.FindObjectOfType<GridManager>();
 		Assert.Contains(Grid.points[4, 6], grid.paths[0]);
@@ -60,7 +60,7 @@ public class ToyTests
 	[Fact]
 	public void SoldiersByThePathKillForCapsAndDefendTheNight()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1");
 		foreach (var (x, z) in new[] { (1, 6), (9, 6), (10, 2) })
 			Game.Run(Drag(Icon("Soldier"), x, z));
@@ -117,7 +117,7 @@ public class ToyRuleTests
 	[Fact]
 	public void WallsTakenCellsTheOutsideAndShortCapsPlaceNothing()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1\nclick TowerOption1\n" + ToyTests.Drag("960 40", 4, 7));
 		foreach (var (x, z) in new[] { (5, 4), (4, 7), (13, 4), (3, -2) })
 			Game.Run("click TowerOption1\n" + ToyTests.Drag("960 40", x, z));
@@ -136,7 +136,7 @@ public class ToyRuleTests
 	[InlineData(13, 10)]
 	public void SellingRefundsEightTenthsOfTheCostRoundedDown(int cost, int refund)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1");
 		GameObject toy = Object.Instantiate(Toys.Prefab("Soldier"), Grid.points[4, 7].position, Quaternion.identity);
 		toy.GetComponent<TowerBase>().cost = cost;
@@ -171,7 +171,7 @@ public class ToyRuleTests
 	[InlineData("CoatBoss", "Helicopter", 0, 0.8f)]
 	public void EachToyKindDamagesAndSlowsMonstersAndBossesAsListed(string monster, string toy, float damage, float speed)
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1");
 		MonsterBase m = Spawn(monster, 5);
 		Game.Run("wait 0.02");
@@ -185,7 +185,7 @@ public class ToyRuleTests
 	[Fact]
 	public void TheRobotsLightningJumpsFourTimesHalvingEachTime()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1");
 		MonsterBase[] row = Enumerable.Range(0, 6).Select(i => Spawn("SockWorm", 5 - i)).ToArray();
 		foreach (MonsterBase m in row) m.lightningPool = GameObject.Find("Lightning Pool").GetComponent<ObjectPool>();
@@ -196,7 +196,7 @@ public class ToyRuleTests
 	[Fact]
 	public void APenguinSlowsTheFrontmostUnslowedMonsterOnceForItsDuration()
 	{
-		Game.Start("BedroomNight1");
+		Game.StartNight1();
 		Game.Run("wait 0.1");
 		MonsterBase front = Spawn("DustBunny", 4), back = Spawn("DustBunny", 3);
 		Game.Run("wait 0.02");

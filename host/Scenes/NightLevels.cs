@@ -42,7 +42,7 @@ namespace Host
 
 		static readonly Dictionary<string, Func<NightLevel>> nights = new Dictionary<string, Func<NightLevel>>
 		{
-			["BedroomTutorial"] = () => Night("Bedroom", 10, null, W(4, 2, new WaveNumbers { DustBunny = 2 }), W(1, 2, new WaveNumbers { DustBunny = 3 })),
+			["BedroomTutorial"] = () => Night("Bedroom", 14, null, W(4, 2, new WaveNumbers { DustBunny = 2 }), W(1, 3, new WaveNumbers { DustBunny = 4 }), W(1, 3, new WaveNumbers { DustBunny = 5 })),
 			["BedroomNight1"] = () => Night("Bedroom", 20, null, W(4, 1, new WaveNumbers { DustBunny = 1 }), W(1, 1, new WaveNumbers { DustBunny = 2 }), W(1, 1, new WaveNumbers { DustBunny = 1, Spider = 1 })),
 			["BedroomNight2"] = () => Night("Bedroom", 25, null, W(4, 2, new WaveNumbers { DustBunny = 2 }), W(1, 2, new WaveNumbers { DustBunny = 2, Spider = 1 }), W(1, 2, new WaveNumbers { Spider = 2, SockWorm = 1 })),
 			["BedroomNight3"] = () => Night("Bedroom", 30, "CoatBoss", W(4, 2, new WaveNumbers { DustBunny = 2 }), W(1, 2, new WaveNumbers { Spider = 2 }), W(1, 2, new WaveNumbers { DustBunny = 1, SockWorm = 2 })),
