@@ -13,7 +13,7 @@ public class AchievementTests
 	static List<string> Earned()
 	{
 		List<string> earned = new List<string>();
-		AchievementsManager.AchievementEarned += name => earned.Add(name.Replace("_MidnightTerrors", ""));
+		AchievementsManager.AchievementEarned += name => earned.Add(name.Split('_')[0]);
 		return earned;
 	}
 
