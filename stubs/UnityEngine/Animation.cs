@@ -66,12 +66,6 @@ namespace UnityEngine
 			m_Bools[name] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			bool value;
-			return m_Bools != null && m_Bools.TryGetValue(name, out value) && value;
-		}
-
 		public void SetTrigger(string name)
 		{
 			if (m_Triggers == null)

@@ -13,15 +13,12 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public float depth;
 		public Color backgroundColor = Color.black;
 
 		public float aspect { get { return Screen.width / (float)Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		/// <summary>The enabled camera tagged MainCamera on an active object.</summary>
 		public static Camera main
@@ -64,11 +61,6 @@ namespace UnityEngine
 		{
 			Vector3 v = WorldToViewportPoint(position);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			return transform.position + ViewportOffset(position.x, position.y) + transform.forward * position.z;
 		}
 	}
 }

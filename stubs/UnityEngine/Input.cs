@@ -46,18 +46,12 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) { buttons[button] = down; }
 		/// <summary>Holds the key down for the next frame only.</summary>
 		public static void PressKey(KeyCode key) { pressed.Add(key); }
-		public static void SetTouches(IEnumerable<Touch> list) { touches.Clear(); touches.AddRange(list); }
 
 		// ---- read by scripts ----
 
-		public static bool GetMouseButton(int button) { return buttons[button]; }
 		public static bool GetMouseButtonDown(int button) { return buttonDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return buttonUp[button]; }
 
-		public static bool GetKey(KeyCode key) { return keysThisFrame.Contains(key) || MouseKey(key, buttons); }
 		public static bool GetKeyDown(KeyCode key) { return keysThisFrame.Contains(key) || MouseKey(key, buttonDown); }
-		public static bool GetKeyUp(KeyCode key) { return MouseKey(key, buttonUp); }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
 
 		static bool MouseKey(KeyCode key, bool[] state)
@@ -75,7 +69,6 @@ namespace UnityEngine
 
 		public static bool GetButton(string name) { return Button(name, buttons, k => keysThisFrame.Contains(k)); }
 		public static bool GetButtonDown(string name) { return Button(name, buttonDown, k => keysThisFrame.Contains(k)); }
-		public static bool GetButtonUp(string name) { return Button(name, buttonUp, k => false); }
 
 		static bool Button(string name, bool[] mouseState, Func<KeyCode, bool> key)
 		{

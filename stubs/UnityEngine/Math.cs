@@ -365,11 +365,6 @@ namespace UnityEngine
 			return IsEqualUsingDot(dot) ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
 		static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			a = Normalized(a);
@@ -482,11 +477,6 @@ namespace UnityEngine
 
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
-		public static float InverseLerp(float a, float b, float value)
-		{
-			return a != b ? Clamp01((value - a) / (b - a)) : 0f;
-		}
-
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 
@@ -545,7 +535,6 @@ namespace UnityEngine
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
@@ -553,13 +542,6 @@ namespace UnityEngine
 		public static bool Approximately(float a, float b)
 		{
 			return Math.Abs(b - a) < Math.Max(0.000001f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-		}
-
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			if (Math.Abs(target - current) <= maxDelta)
-				return target;
-			return current + Sign(target - current) * maxDelta;
 		}
 
 		public static float Repeat(float t, float length)
@@ -598,7 +580,6 @@ namespace UnityEngine
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
 		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.9215686f, 0.01568628f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
@@ -753,12 +734,6 @@ namespace UnityEngine
 			m_Center = newMin + m_Extent;
 		}
 
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extent += new Vector3(amount, amount, amount);
-		}
-
 		public Vector3 ClosestPoint(Vector3 point)
 		{
 			Vector3 lo = min, hi = max;
@@ -861,8 +836,6 @@ namespace UnityEngine
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-
 		public bool Raycast(Ray ray, out float enter)
 		{
 			float vdot = Vector3.Dot(ray.direction, m_Normal);
@@ -940,24 +913,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Adds a key with smooth tangents; returns its index, or -1 if a key already exists at that time.
-		public int AddKey(float time, float value)
-		{
-			Keyframe[] old = keys ?? new Keyframe[0];
-			int index = 0;
-			while (index < old.Length && old[index].time < time)
-				index++;
-			if (index < old.Length && old[index].time == time)
-				return -1;
-			Keyframe[] result = new Keyframe[old.Length + 1];
-			Array.Copy(old, 0, result, 0, index);
-			result[index] = new Keyframe(time, value);
-			Array.Copy(old, index, result, index + 1, old.Length - index);
-			keys = result;
-			SmoothTangents(index);
-			return index;
-		}
-
 		void SmoothTangents(int index)
 		{
 			if (keys.Length < 2)
@@ -1023,33 +978,11 @@ namespace UnityEngine
 				new Keyframe(timeStart, valueStart, 0f, tangent),
 				new Keyframe(timeEnd, valueEnd, tangent, 0f));
 		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			if (timeStart == timeEnd)
-				return new AnimationCurve(new Keyframe(timeStart, valueStart));
-			return new AnimationCurve(
-				new Keyframe(timeStart, valueStart, 0f, 0f),
-				new Keyframe(timeEnd, valueEnd, 0f, 0f));
-		}
 	}
 
 	public static class Random
 	{
 		static System.Random s_Random = new System.Random();
-		static int s_Seed;
-
-		public static void InitState(int seed)
-		{
-			s_Seed = seed;
-			s_Random = new System.Random(seed);
-		}
-
-		public static int seed
-		{
-			get { return s_Seed; }
-			set { InitState(value); }
-		}
 
 		// 0..1, both ends inclusive.
 		public static float value
@@ -1076,17 +1009,6 @@ namespace UnityEngine
 				double angle = s_Random.NextDouble() * 2.0 * Math.PI;
 				double radius = Math.Sqrt(s_Random.NextDouble());
 				return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				double z = s_Random.NextDouble() * 2.0 - 1.0;
-				double angle = s_Random.NextDouble() * 2.0 * Math.PI;
-				double r = Math.Sqrt(Math.Max(0.0, 1.0 - z * z));
-				return new Vector3((float)(r * Math.Cos(angle)), (float)(r * Math.Sin(angle)), (float)z);
 			}
 		}
 	}

@@ -21,8 +21,6 @@ namespace UnityEngine
 				if (layerNames[i] == layerName) return i;
 			return -1;
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? layerNames[layer] ?? "" : ""; }
 	}
 
 	public struct RaycastHit

@@ -57,8 +57,6 @@ namespace UnityEngine
 		/// <summary>Whether the last frame's IMGUI consumed the pending click.</summary>
 		public static bool lastClickConsumed;
 
-		public static string LoadedSceneName { get { return loadedName; } }
-
 		/// <summary>Registers a scene; an index of -1 keeps it out of the build list.</summary>
 		public static void RegisterScene(int index, string name, Action build)
 		{
@@ -122,12 +120,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(name);
 			go.transform.SetParent(prefabRoot.transform, false);
 			return go;
-		}
-
-		/// <summary>Whether the object is a prefab (lives under the prefab root).</summary>
-		public static bool IsPrefab(GameObject go)
-		{
-			return go != null && prefabRoot != null && go.transform.root == prefabRoot.transform && go != prefabRoot;
 		}
 
 		/// <summary>Every live game object in creation order, prefabs included.</summary>

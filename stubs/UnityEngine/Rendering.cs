@@ -261,12 +261,6 @@ namespace UnityEngine
 			}
 			m_Positions[index] = position;
 		}
-
-		// Host-facing: the line's points, in order.
-		public Vector3[] GetPositions()
-		{
-			return (Vector3[])m_Positions.Clone();
-		}
 	}
 
 	public class TextMesh : Component
@@ -275,7 +269,6 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public Font font { get; set; }
 		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 	}
 
 	// The legacy screen-space picture.

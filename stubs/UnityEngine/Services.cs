@@ -79,15 +79,6 @@ namespace UnityEngine
 				return key != null && Values().ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
-		{
-			lock (s_Lock)
-			{
-				if (key != null)
-					Values().Remove(key);
-			}
-		}
-
 		public static void DeleteAll()
 		{
 			lock (s_Lock)

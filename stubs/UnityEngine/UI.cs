@@ -9,8 +9,6 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
-	public delegate void UnityAction<T0>(T0 arg0);
-
 	[Serializable]
 	public class UnityEvent
 	{
@@ -22,48 +20,10 @@ namespace UnityEngine.Events
 				m_Calls.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			m_Calls.Remove(call);
-		}
-
-		public void RemoveAllListeners()
-		{
-			m_Calls.Clear();
-		}
-
 		public void Invoke()
 		{
 			foreach (UnityAction call in m_Calls.ToArray())
 				call();
-		}
-	}
-
-	[Serializable]
-	public class UnityEvent<T0>
-	{
-		readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
-
-		public void AddListener(UnityAction<T0> call)
-		{
-			if (call != null)
-				m_Calls.Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			m_Calls.Remove(call);
-		}
-
-		public void RemoveAllListeners()
-		{
-			m_Calls.Clear();
-		}
-
-		public void Invoke(T0 arg0)
-		{
-			foreach (UnityAction<T0> call in m_Calls.ToArray())
-				call(arg0);
 		}
 	}
 }
@@ -195,15 +155,9 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[Serializable]
-		public class SliderEvent : UnityEvent<float>
-		{
-		}
-
 		float m_MinValue = 0f;
 		float m_MaxValue = 1f;
 		float m_Value = 0f;
-		SliderEvent m_OnValueChanged = new SliderEvent();
 
 		public float minValue
 		{
@@ -223,20 +177,10 @@ namespace UnityEngine.UI
 			set { Set(value); }
 		}
 
-		public SliderEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
 		void Set(float input)
 		{
 			float clamped = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-			if (clamped == m_Value)
-				return;
 			m_Value = clamped;
-			if (m_OnValueChanged != null)
-				m_OnValueChanged.Invoke(clamped);
 		}
 	}
 }
