@@ -114,14 +114,28 @@ namespace Host
 			if (!Reachable(target.transform)) { Print("button " + name + " does not take clicks"); Frame(); return; }
 
 			foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
-				handler.OnPointerDown(new PointerEventData(null));
+				AsEventSystem(() => handler.OnPointerDown(new PointerEventData(null)));
 			Button button = target.GetComponent<Button>();
 			if (button != null)
 			{
-				if (Clickable(button)) button.onClick.Invoke();
+				if (Clickable(button)) AsEventSystem(button.onClick.Invoke);
 				else Print("button " + name + " does not take clicks");
 			}
 			Frame();
+		}
+
+		/// <summary>A handler's exception is logged and the game goes on, as Unity's event system does.</summary>
+		static void AsEventSystem(Action handler)
+		{
+			try
+			{
+				handler();
+			}
+			catch (Exception e)
+			{
+				Player.exceptionCount++;
+				Debug.LogException(e);
+			}
 		}
 
 		/// <summary>Whether a uGUI button takes clicks: enabled, interactable, its canvases on.</summary>
