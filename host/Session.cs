@@ -98,6 +98,8 @@ namespace Host
 			{
 				Print("bad command: " + line);
 			}
+			// A scene loaded in the command's last frame gets its first frame before further input.
+			while (Player.loadedInLastFrame && !Player.quitRequested) Frame();
 			return Log.ToString(start, Log.Length - start);
 		}
 

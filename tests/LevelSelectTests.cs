@@ -20,7 +20,7 @@ public class LevelSelectTests
 		Game.Run("wait 0.1");
 		Assert.Equal("LevelSelect", Application.loadedLevelName);
 
-		Game.Run("click Play Button 2\nwait 0.1");
+		Game.Run("click Play Button 2");
 		Assert.Equal("towerSelector", Application.loadedLevelName);
 		Assert.Equal("LS", PlayerPrefs.GetString("CameFrom"));
 		Assert.Equal("BedroomNight2", PlayerPrefs.GetString("StringLevelWanted"));
@@ -37,7 +37,7 @@ public class LevelSelectTests
 
 		Game.Run("tap 1522 756\nwait 0.1");
 		Assert.Equal("FullLevelSelect", Application.loadedLevelName);
-		Game.Run("tap 1392 756\nwait 0.1");
+		Game.Run("tap 1392 756");
 		Assert.Equal("LivingRoom2", Application.loadedLevelName);
 	}
 }

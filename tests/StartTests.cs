@@ -22,6 +22,15 @@ public class StartTests
 	}
 
 	[Fact]
+	public void AScreenRightAfterAClickThatLoadsASceneShowsItStarted()
+	{
+		Game.Start();
+		string shown = Game.Run("pref BedroomTutorialstars 3\nclick Level Select\nscreen");
+
+		Assert.Contains("[ui text] Star Text: 3/57", shown);
+	}
+
+	[Fact]
 	public void ReloadingTheMenuKeepsOneOfEachManager()
 	{
 		Game.Start();

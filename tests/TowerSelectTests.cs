@@ -10,7 +10,7 @@ public class TowerSelectTests
 	static string Select(string level, string commands, string unlocked = "")
 	{
 		return Game.Run("pref CameFrom LS\npref StringLevelWanted " + level + "\npref \"Flash Freeze\" 2\npref Rewind 3\npref Flashlight 1\n"
-			+ (unlocked != "" ? "pref AllUnlockedTowers \"" + unlocked + "\"\n" : "") + "load towerSelector\nwait 0.1\n" + commands + "\nclick Play\nwait 0.1");
+			+ (unlocked != "" ? "pref AllUnlockedTowers \"" + unlocked + "\"\n" : "") + "load towerSelector\nwait 0.1\n" + commands + "\nclick Play");
 	}
 
 	static string Slots() { return string.Join(",", PowerUpInventory.Instance.slots.Select(p => p.GetType().Name)); }

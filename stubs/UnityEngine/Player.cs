@@ -56,6 +56,8 @@ namespace UnityEngine
 		public static int exceptionCount;
 		/// <summary>Whether the last frame's IMGUI consumed the pending click.</summary>
 		public static bool lastClickConsumed;
+		/// <summary>Whether the last frame ended with a scene loaded.</summary>
+		public static bool loadedInLastFrame;
 
 		/// <summary>Registers a scene; an index of -1 keeps it out of the build list.</summary>
 		public static void RegisterScene(int index, string name, Action build)
@@ -311,6 +313,7 @@ namespace UnityEngine
 			lastClickConsumed = GUI.EndFrame();
 
 			RunDestroys();
+			loadedInLastFrame = loadRequests.Count > 0;
 			RunLoads();
 			Input.EndFrame();
 		}
