@@ -45,6 +45,16 @@ public class TowerSelectTests
 	}
 
 	[Fact]
+	public void ANightLoadedWithoutTowerSelectionOffersTheSavedToys()
+	{
+		Game.Start();
+		Game.Run("pref ChosenTowers \"Soldier,Penguin,/\"\nload BedroomNight2");
+
+		Assert.Equal(new[] { "Soldier", "Penguin" }, Object.FindObjectsOfType<TowerOption>().Select(o => o.TowerName));
+		Assert.Equal(0, Player.exceptionCount);
+	}
+
+	[Fact]
 	public void ToyBoughtInTheStoreIsOfferedOnce()
 	{
 		Game.Start();

@@ -1,5 +1,5 @@
-// The toys' part of every night scene: TowerManager with the toys the night offers (LevelInfoTS's
-// lists), InputManager and TowerPlacement on the main camera (InputManager projects through the
+// The toys' part of every night scene: TowerData with the tower selection's toy data, TowerManager
+// with the toys the night offers (LevelInfoTS's lists), InputManager and TowerPlacement on the main camera (InputManager projects through the
 // Camera on its object; TowerBase looks TowerPlacement up there), the uGUI toy bar
 // (TowerOptionsViewController with five TowerOption entries "TowerOption1".."TowerOption5",
 // pressed with click) and the older bar of TowerUI icons named after their toy along the top of
@@ -19,6 +19,7 @@ namespace Host
 		[NightPart(10)]
 		static void Build(NightScene night)
 		{
+			TowerSelectScene.BuildToys(Kit.Obj("TowerData").Add<TowerData>());
 			TowerManager manager = Kit.Obj("TowerManager").Add<TowerManager>();
 			manager.towerUnlocks = Toys.Keys.Take(offered[night.level - 6]).Select(key =>
 				new Tower(key, true, Toys.Prefab(key), Kit.Texture(key + " Icon"), Toys.Cost(key), Kit.Sprite(key + " Icon"), 0)).ToArray();

@@ -94,8 +94,9 @@ namespace Host
 			ts.HelpScreen = Kit.Image(c, "Help Screen");
 		}
 
-		/// <summary>Each toy's prefab, icon, sprite and description, in TowerData's fields named after it.</summary>
-		static void BuildToys(TowerData data)
+		/// <summary>Each toy's prefab, icon, sprite and description, in TowerData's fields named after it
+		/// (also every night's TowerData, which TowerManager reads the chosen toys from).</summary>
+		public static void BuildToys(TowerData data)
 		{
 			foreach (string key in new[] { "Soldier", "Penguin", "Teddy", "Blocks", "Firetruck", "Robot", "Helicopter", "Unicorn", "Light House" })
 			{
