@@ -3,8 +3,9 @@
  * purchase handler, wired to a button, checks the gold-coin balance held by Unibill, debits the
  * price, flags the tower as bought in PlayerPrefs and hides its button. Purchases also append the
  * tower to a comma-terminated StoreTowers string, and disabling the component closes that string
- * with a '/' and saves. The per-tower "X Purchased" keys written by the handlers are the same keys
- * Start reads, so renaming one breaks the restore on the next launch.
+ * with a single '/' at its end, however many visits added to it, and saves. The per-tower
+ * "X Purchased" keys written by the handlers are the same keys Start reads, so renaming one breaks
+ * the restore on the next launch.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -223,15 +224,16 @@ public class TowerPurchase : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Runs whenever the component or its GameObject is disabled, appending '/' to StoreTowers and
-	/// saving.
+	/// Runs whenever the component or its GameObject is disabled, closing StoreTowers with a single
+	/// '/' and saving.
 	/// </summary>
 	void OnDisable()
 	{
 		// An empty list gets no separator; continuing the example, "Soldier,Penguin," becomes
-		// "Soldier,Penguin,/".
+		// "Soldier,Penguin,/", and a later visit's "Soldier,Penguin,/Teddy," becomes
+		// "Soldier,Penguin,Teddy,/".
 		if (PlayerPrefs.GetString ("StoreTowers") != string.Empty)
-			PlayerPrefs.SetString ("StoreTowers", PlayerPrefs.GetString ("StoreTowers") + '/');
+			PlayerPrefs.SetString ("StoreTowers", PlayerPrefs.GetString ("StoreTowers").Replace ("/", "") + '/');
 		PlayerPrefs.Save ();
 	}
 }

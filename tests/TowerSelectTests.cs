@@ -68,6 +68,19 @@ public class TowerSelectTests
 		Assert.Equal("", PlayerPrefs.GetString("StoreTowers"));
 	}
 
+	[Fact]
+	public void ToysBoughtOnTwoStoreVisitsAreBothOffered()
+	{
+		Game.Start();
+		string buy = "load Store\nclick TowerStep\nclick Right Arrow\nclick {0}\nclick Main Menu\n";
+		Game.Run("pref \"Unibill.balance.Gold Coin\" \"600\"\n" + string.Format(buy, "Robot") + string.Format(buy, "Firetruck"));
+		Assert.Equal("Robot,Firetruck,/", PlayerPrefs.GetString("StoreTowers"));
+
+		Select("LivingRoom1", "click Right\nclick status1\nclick status2");
+
+		Assert.Equal(new[] { "Firetruck", "Robot" }, Object.FindObjectsOfType<TowerOption>().Select(o => o.TowerName));
+	}
+
 	[Theory]
 	[InlineData("", null)]
 	[InlineData("/", "")]
