@@ -149,6 +149,6 @@ public class MenuButton : UIElement
 
 	void Resume()
 	{
-
+		FindObjectOfType<GearButton> ().OnClicked ( transform.position );
 	}
 }

@@ -51,6 +51,18 @@ public class ControlsTests
 		Game.Run(leave);
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("does not take clicks", Game.Run("click Level Select"));
+		Assert.Equal(3, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void TheGearMenusResumeGivesBackTheEarlierScale()
+	{
+		Game.StartNight1();
+		Game.Run("wait 1\ntap 250 994\ntap 1824 994\ntap 960 756");
+
+		Assert.Equal(5f, Time.timeScale);
+		Assert.DoesNotContain("[label] Resume", Game.Run("screen"));
 	}
 
 	[Fact]

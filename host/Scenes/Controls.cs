@@ -29,11 +29,11 @@ namespace Host
 			room.PauseMenu = Kit.Obj("PauseMenu", night.mainCanvas.transform);
 			Transform m = room.PauseMenu.transform;
 			Kit.Button(m, "Resume", "Resume", b => { room.ResumeBtnPressed(); room.HidePauseMenu(); });
-			Kit.Button(m, "Restart", "Restart", b => room.RestartMenuBtnPressed());
-			Kit.Button(m, "Main Menu", "Main Menu", b => room.MainMenuBtnPressed());
+			Kit.Button(m, "Restart", "Restart", b => { room.RestartMenuBtnPressed(); room.HidePauseMenu(); });
+			Kit.Button(m, "Main Menu", "Main Menu", b => { room.MainMenuBtnPressed(); room.HidePauseMenu(); });
 			Kit.Button(m, "Options", "Options", b => room.OptionsBtnPressed());
-			Kit.Button(m, "Store", "Store", b => room.OnStoreBtnPressed());
-			Kit.Button(m, "Level Select", "Level Select", b => room.OnLevelSelectBtnPressed());
+			Kit.Button(m, "Store", "Store", b => { room.OnStoreBtnPressed(); room.HidePauseMenu(); });
+			Kit.Button(m, "Level Select", "Level Select", b => { room.OnLevelSelectBtnPressed(); room.HidePauseMenu(); });
 			room.PauseMenu.SetActive(false);
 
 			PauseButton pause = night.PlaceUI<PauseButton>("PauseButton", new Vector2(0.05f, 0.08f), new Vector2(0.06f, 0.1f));
