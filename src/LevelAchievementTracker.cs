@@ -84,7 +84,7 @@ public class LevelAchievementTracker : MonoBehaviour
     /// </summary>
     public void LevelStartSetup()
     {
-
+        waveStartTime = Time.time;
     }
 
     /// <summary>

@@ -65,15 +65,6 @@ public class TowerBase : MonoBehaviour {
 
 
 
-        if (LevelAchievementTracker.Instance != null) {
-            LevelAchievementTracker.Instance.TowerOfTypeBuilt(this);
-        }
-
-        if (SplytManager.instance!=null)
-        {
-            SplytManager.OnTowerPlace(this);
-        }
-
     }
 	public virtual void UpdateRenderOrder()
 	{
@@ -199,6 +190,16 @@ public class TowerBase : MonoBehaviour {
 
     public virtual void OnTowerPlace() {
         isPlaced = true;
+
+        if (LevelAchievementTracker.Instance != null) {
+            LevelAchievementTracker.Instance.TowerOfTypeBuilt(this);
+        }
+
+        if (SplytManager.instance!=null)
+        {
+            SplytManager.OnTowerPlace(this);
+        }
+
         if (towerName != "Blocks") {
             rangeIndicator.SetActive(false);
         }

@@ -112,6 +112,26 @@ public class AchievementTests
 		Assert.Equal(("CloseOneKid " + expected).Split(' '), earned);
 	}
 
+	[Fact]
+	public void TheFirstWaveAfterALongWaitInTheMenuEarnsNoLikeHerdingCats()
+	{
+		Game.Start();
+		List<string> earned = Earned();
+		Game.Run("wait 300\nload BedroomNight1\ntap 1500 300\nwait 20");
+
+		Assert.Contains("YukaTrophy", earned);
+		Assert.DoesNotContain("LikeHerdingCats", earned);
+	}
+
+	[Fact]
+	public void AToyPickedUpAndReturnedToTheBarIsNotCountedAsBuilt()
+	{
+		Game.StartNight1();
+		Game.Run("click TowerOption1\ndown 960 40\nmove 960 40\nup 960 40\nwait 0.1\nclick TowerOption1\n" + ToyTests.Drag("960 40", 4, 7));
+
+		Assert.Equal(1, SplytManager.totalTowersPlaced);
+	}
+
 	[Theory]
 	[InlineData(false, true)]
 	[InlineData(true, false)]
