@@ -1,6 +1,7 @@
 // The toys' part of every night scene: TowerData with the tower selection's toy data, TowerManager
-// with the toys the night offers (LevelInfoTS's lists), InputManager and TowerPlacement on the main camera (InputManager projects through the
-// Camera on its object; TowerBase looks TowerPlacement up there), the uGUI toy bar
+// with the toys the night offers (LevelInfoTS's lists), InputManager and TowerPlacement on the main
+// camera (InputManager projects through the Camera on its object; TowerBase looks TowerPlacement up
+// there), the uGUI toy bar
 // (TowerOptionsViewController with five TowerOption entries "TowerOption1".."TowerOption5",
 // pressed with click) and the older bar of TowerUI icons named after their toy along the top of
 // the screen, in front of the UI Camera.
