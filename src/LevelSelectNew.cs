@@ -425,6 +425,14 @@ public class LevelSelectNew : MonoBehaviour
 		{
 			returnValue += PlayerPrefs.GetInt ("Basement" + (i+1).ToString () + "stars");
 		}
+		for(int i = 0; i < 3; i++)
+		{
+			returnValue += PlayerPrefs.GetInt ("attic" + (i+1).ToString () + "stars");
+		}
+		for(int i = 0; i < 3; i++)
+		{
+			returnValue += PlayerPrefs.GetInt ("Garage" + (i+1).ToString () + "stars");
+		}
 		return returnValue;
 	}
 }

@@ -1,7 +1,8 @@
 /*
- * Seeds saved keys "Room 1" to "Room N" with 0, or with 1 when unlockAllLevels is set, then draws
- * a centred button menu that loads scenes. In the editor the keys are overwritten on every start.
- * In builds they are written only when absent, so earned unlocks survive.
+ * Seeds saved keys "Room 1" to "Room N" with 0, or with 1 when unlockAllLevels is set, and always
+ * unlocks "Room 1", then draws a centred button menu that loads scenes. In the editor the keys are
+ * overwritten on every start. In builds they are written only when absent, so earned unlocks
+ * survive.
  */
 using UnityEngine;
 
@@ -31,7 +32,7 @@ public int numberOfRooms = 2;
 				PlayerPrefs.SetInt("Room " + (i+1).ToString(), tempLockVar);
 		}
 	}
-	PlayerPrefs.SetInt("Room ", 1);
+	PlayerPrefs.SetInt("Room 1", 1);
 	PlayerPrefs.Save();	
 }
 
@@ -53,12 +54,12 @@ public int numberOfRooms = 2;
 		
 		for(int i = 0; i < numberOfRooms; i++)
 		{
-		// Only a saved value of exactly 1 adds buttons; 0 or a missing key shows none.
+		// Only a saved value of exactly 1 adds the room's button; 0 or a missing key shows none.
 		if(PlayerPrefs.GetInt("Room " + (i+1).ToString()) == 1){ //opens an additional level
-		if(GUILayout.Button("Room 1")){
+		if(i == 0 && GUILayout.Button("Room 1")){
 				Application.LoadLevel(5);
 		}
-		if (GUILayout.Button("Room 2")){
+		if (i == 1 && GUILayout.Button("Room 2")){
 				Application.LoadLevel(4);
 			}
 		}

@@ -1,5 +1,6 @@
-// Level select: LevelSelectNew starts an unlocked night through towerSelector and refuses a locked
-// one; the older tile select locks nights beyond highestUnlock and starts a tapped open one.
+// Level select: LevelSelectNew starts an unlocked night through towerSelector, refuses a locked one
+// and counts every room's stars; the IMGUI selection offers each unlocked room once; the older tile
+// select locks nights beyond highestUnlock and starts a tapped open one.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,6 +25,30 @@ public class LevelSelectTests
 		Assert.Equal("towerSelector", Application.loadedLevelName);
 		Assert.Equal("LS", PlayerPrefs.GetString("CameFrom"));
 		Assert.Equal("BedroomNight2", PlayerPrefs.GetString("StringLevelWanted"));
+	}
+
+	[Fact]
+	public void StarsOfEveryRoomCountTowardsTheTotal()
+	{
+		Game.Start("LevelSelect");
+		Game.Run("pref BedroomTutorialstars 1\npref attic1stars 3\npref Garage3stars 2\nload LevelSelect");
+
+		Assert.Equal("6/57", GameObject.Find("Star Text").GetComponent<Text>().text);
+	}
+
+	[Fact]
+	public void TheIMGUISelectionOffersTheFirstRoomAndEachUnlockedRoomOnce()
+	{
+		Game.Start("LevelSelection");
+		Assert.Equal(new[] { "Back to Menu", "Room 1" }, Buttons(Game.Run("screen")));
+
+		Game.Run("pref \"Room 2\" 1\nload LevelSelection");
+		Assert.Equal(new[] { "Back to Menu", "Room 1", "Room 2" }, Buttons(Game.Run("screen")));
+	}
+
+	static string[] Buttons(string screen)
+	{
+		return screen.Split('\n').Where(l => l.StartsWith("[button] ")).Select(l => l.Substring(9)).ToArray();
 	}
 
 	[Fact]
