@@ -146,11 +146,11 @@ public class ControlPanelViewController : MonoBehaviour
 
         if (NightManager.instance != null && !NightManager.instance.nightOver && OptionsManager.instance.displayOptions)
         {
-            OptionsManager.instance.displayOptions = true;
+            OptionsManager.instance.displayOptions = false;
         }
         else if (NightManager.instance != null && !NightManager.instance.nightOver && !OptionsManager.instance.displayOptions)
         {
-            OptionsManager.instance.displayOptions = false;
+            OptionsManager.instance.displayOptions = true;
         }
 
         if (NightManager.instance != null && !NightManager.instance.nightOver && Paused && !GameObject.Find("AnxietyCounter").GetComponent<AnxietyCounter>().gameOver)

@@ -2,8 +2,8 @@
  * Holds the live volume settings and the audio source used for option clicks as a persistent
  * singleton. Awake loads the volumes from PlayerPrefs with defaults and writes them straight back,
  * so the keys exist before OptionsCanvasManager.Start reads them. Each frame it takes the volumes
- * from OptionsCanvasManager's slider copies. displayOptions is the flag that the canvas manager
- * reads to show or hide itself.
+ * from OptionsCanvasManager's slider copies and sets the music's volume. displayOptions is the flag
+ * that the canvas manager reads to show or hide itself.
  */
 using UnityEngine;
 using UnityEngine.UI; 		//for UI elements like buttons and sliders
@@ -44,8 +44,8 @@ public class OptionsManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		// The object named "Music" is looked up and its volume set to master × music once, in
-		// Start; later slider changes are not applied to it here.
+		// The object named "Music" is looked up and its volume set to master × music; Update runs
+		// this again each frame, so slider changes and a later scene's "Music" are followed.
 		if (!music) {
 			GameObject musicPlaying = GameObject.Find ("Music");
 			if (musicPlaying) {
@@ -65,6 +65,7 @@ public class OptionsManager : MonoBehaviour {
 		musicVolume = OptionsCanvasManager.instance.musicVolumeCopy;
 		effectsVolume = OptionsCanvasManager.instance.effectsVolumeCopy;
 		masterVolume = OptionsCanvasManager.instance.masterVolumeCopy;
+		Start ();
 	}
 
 	public void SaveToPlayerPrefs ()

@@ -56,6 +56,18 @@ public class ControlsTests
 	}
 
 	[Fact]
+	public void TheSettingsResumeClosesTheOptions()
+	{
+		Game.StartNight1();
+		Assert.Contains("[ui button] Confirm", Game.Run("wait 1\nclick Settings\nscreen"));
+		// The room UI's resume goes back through the settings toggle.
+		Object.FindObjectOfType<RoomUIViewController>().ResumeBtnPressed();
+
+		Assert.DoesNotContain("[ui button] Confirm", Game.Run("wait 0.1\nscreen"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void TheGearMenusResumeGivesBackTheEarlierScale()
 	{
 		Game.StartNight1();

@@ -1,5 +1,5 @@
-// The main menus: the play button's target, the uGUI options kept across a restart, and the
-// IMGUI options' Cancel.
+// The main menus: the play button's target, the uGUI options kept across a restart and heard in the
+// music, and the IMGUI options' Cancel.
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +31,17 @@ public class MenuTests
 		Assert.Equal(0.3f, OptionsManager.instance.musicVolume);
 		Assert.Equal(0.6f, OptionsManager.instance.effectsVolume);
 		Assert.Equal(0.6f, OptionsCanvasManager.instance.effectsSlider.value);
+	}
+
+	[Fact]
+	public void TheMusicFollowsTheConfirmedVolumeInTheMenuAndANight()
+	{
+		Game.Start();
+		Game.Run("click Options\nslider Music Slider 0.3\nclick Confirm\nwait 0.1");
+		Assert.Equal(0.3f, GameObject.Find("Music").GetComponent<AudioSource>().volume);
+
+		Game.Run("load BedroomNight1");
+		Assert.Equal(0.3f, GameObject.Find("Music").GetComponent<AudioSource>().volume);
 	}
 
 	[Fact]
