@@ -21,7 +21,7 @@ public class Intro : MonoBehaviour
     private Color originalColor2;
     private Color originalColor3;
 
-    float fadeAmount;
+    float fadeAmount, fadeAmount2, fadeAmount3, fadeAmount4;
 
     void Start()
     {
@@ -51,31 +51,30 @@ public class Intro : MonoBehaviour
         // Time.time counts from game start, not from scene load.
         if (Time.time > 2.0)
         {
-            // All four phases add to one shared fadeAmount, which Lerp clamps to 1. With fadeSpeed
-            // 0.5 it reaches 0.5 at 3 seconds, so copy two fades in from half, and it reaches 2.5
-            // by 5 seconds.
+            // Each phase has its own fade amount, which Lerp clamps to 1. With fadeSpeed 0.5 a
+            // fade takes 2 seconds.
             fadeAmount += fadeSpeed * Time.deltaTime;
             cut1.GetComponent<GUITexture>().color = Color.Lerp(originalColor1, Color.clear, fadeAmount);
         }
 
         if (Time.time > 3.0)
         {
-            fadeAmount += fadeSpeed * Time.deltaTime;
-            cut2.GetComponent<GUITexture>().color = Color.Lerp(Color.clear, originalColor2, fadeAmount);
+            fadeAmount2 += fadeSpeed * Time.deltaTime;
+            cut2.GetComponent<GUITexture>().color = Color.Lerp(Color.clear, originalColor2, fadeAmount2);
         }
 
         // Runs after the fade-in block in the same frame, so from 5 seconds this is the color copy
-        // two keeps. Because fadeAmount is already past 1 by then, copy two turns clear at once.
+        // two keeps.
         if (Time.time > 5.0)
         {
-            fadeAmount += fadeSpeed * Time.deltaTime;
-            cut2.GetComponent<GUITexture>().color = Color.Lerp(originalColor2, Color.clear, fadeAmount);
+            fadeAmount3 += fadeSpeed * Time.deltaTime;
+            cut2.GetComponent<GUITexture>().color = Color.Lerp(originalColor2, Color.clear, fadeAmount3);
         }
 
         if (Time.time > 6.0)
         {
-            fadeAmount += fadeSpeed * Time.deltaTime;
-            cut3.GetComponent<GUITexture>().color = Color.Lerp(Color.clear, originalColor3, fadeAmount);
+            fadeAmount4 += fadeSpeed * Time.deltaTime;
+            cut3.GetComponent<GUITexture>().color = Color.Lerp(Color.clear, originalColor3, fadeAmount4);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Credits and cutscenes (issue 15): the credits' way back to the menu and the intro slideshow.
+// Credits and cutscenes (issue 15): the credits' way back to the menu, the intro's fades and the
+// intro slideshow.
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,17 @@ public class CutsceneTests
 
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(0, Player.exceptionCount);
+	}
+
+	[Fact]
+	public void IntroFadesTheSecondPictureInAndOutGradually()
+	{
+		Game.Start("Intro");
+		GUITexture second = System.Array.Find(Object.FindObjectsOfType<GUITexture>(), g => g.texture.name == "Cut 2");
+		Game.Run("wait 4");
+		Assert.InRange(second.color.a, 0.2f, 0.3f);
+		Game.Run("wait 2");
+		Assert.InRange(second.color.a, 0.2f, 0.3f);
 	}
 
 	[Fact]
