@@ -54,14 +54,14 @@ public class AchievementData : IXDocReadable, IXDocArchivable, IXDocWritable
 
     public XElement ToXElement()
     {
-        // Both attributes are written with the current culture's ToString format, which
-        // FromXElement parses back.
+        // The time is written in the round-trip format, which FromXElement parses back in any
+        // culture; files written before it hold the culture's own format.
         var result = new XElement("Achievements",
             from a in achievements
             select new XElement("Achievement",
                 new XAttribute("name", a.Key),
                 new XAttribute("earned", a.Value.earned.ToString()),
-                new XAttribute("timeEarned", a.Value.timeEarned.ToString())
+                new XAttribute("timeEarned", a.Value.timeEarned.ToString("o"))
             )
         );
 

@@ -1,9 +1,11 @@
 // Achievements earned once, saved in AchievementData.xml and read back; the night's objects that
 // award them; the level records in Levels.xml; and the rules the awards rest on.
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -41,6 +43,30 @@ public class AchievementTests
 
 		Assert.Contains("Loading File Failed", Session.Log.ToString());
 		Assert.Equal(18, File("AchievementData.xml").Split("earned=\"False\"").Length - 1);
+	}
+
+	[Fact]
+	public void AnEarnedTimeIsReadBackAfterTheLocaleChanges()
+	{
+		CultureInfo locale = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			Game.Start();
+			AchievementsManager.Award(AchievementsManager.Corn);
+			string earned = TimeEarned("Corn");
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Game.Start("0", Game.DataPath);
+			AchievementsManager.Award(AchievementsManager.Ouch);
+
+			Assert.Equal(System.DateTime.Parse(earned).ToUniversalTime(), System.DateTime.Parse(TimeEarned("Corn")).ToUniversalTime());
+		}
+		finally { CultureInfo.CurrentCulture = locale; }
+	}
+
+	static string TimeEarned(string name)
+	{
+		return Regex.Match(File("AchievementData.xml"), name + "_[^\"]*\" earned=\"True\" timeEarned=\"([^\"]*)\"").Groups[1].Value;
 	}
 
 	[Fact]
