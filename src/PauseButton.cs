@@ -2,7 +2,7 @@
  * Toggles pausing from a clickable icon. A click does nothing while any MenuButton is enabled.
  * Otherwise it flips the paused flag. When pausing during a night that is not over and not lost,
  * it swaps to the play icon, saves and zeroes Time.timeScale and shows the grid lines. In every
- * other case it restores the pause icon and the saved scale and hides the lines.
+ * other case it clears the flag, restores the pause icon and the saved scale and hides the lines.
  */
 using UnityEngine;
 
@@ -66,6 +66,7 @@ public class PauseButton : UIElement
 			}
 			else
 			{
+				paused = false;
 				GetComponent<Renderer>().material.mainTexture = pauseIcon;
 				Time.timeScale = originaltimeScale;
 

@@ -10,7 +10,7 @@ public class ScreenShot : MonoBehaviour {
 	void Update () {
 	if (Input.GetKeyDown ("k")) {
 
-			Application.CaptureScreenshot ("MidnightTerrorsAd" + System.DateTime.Now.ToString ("yy:MM:dd:hh:mm") + ".png", 2);
+			Application.CaptureScreenshot ("MidnightTerrorsAd" + System.DateTime.Now.ToString ("yy-MM-dd-hh-mm") + ".png", 2);
 			Debug.Log ("ScreenShot Take");
 		}
 

@@ -88,7 +88,7 @@ public class SplytManager : MonoBehaviour {
 			Mixpanel.SuperProperties.Add ("Date:First use", PlayerPrefs.GetString ("Date:First use"));
 
 
-			currentDay = DateTime.Today.Day;
+			currentDay = (DateTime.Today - DateTime.MinValue).Days;
 			if (PlayerPrefs.GetInt ("CurrentDay") != currentDay) {
 				Debug.Log (PlayerPrefs.GetInt ("CurrentDay"));
 				Debug.Log (currentDay);
@@ -180,6 +180,8 @@ public class SplytManager : MonoBehaviour {
 			lastTime = System.DateTime.Now;
 			PlayerPrefs.SetInt ("GameOpened", -1);
 			PlayerPrefs.Save ();
+		} else {
+			lastTime = System.DateTime.Now;
 		}
 	}
 		

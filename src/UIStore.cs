@@ -192,7 +192,7 @@ public class UIStoreV3 : MonoBehaviour
 
             if (canFirstClick)
             {
-                SplytManager.FirstClickEvent(possibleItems[objectPressed] + "description");
+                SplytManager.FirstClickEvent(possibleItems[objectPressed].name + "description");
                 canFirstClick = false;
             }
             SplytManager.ItemViewedPowerup(possibleItems[objectPressed].name, (float)possibleItems[objectPressed].cost);
