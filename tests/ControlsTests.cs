@@ -65,6 +65,9 @@ public class ControlsTests
 
 		Assert.DoesNotContain("[ui button] Confirm", Game.Run("wait 0.1\nscreen"));
 		Assert.Equal(1f, Time.timeScale);
+		// A second press of the settings button closes what the first opened.
+		Assert.DoesNotContain("[ui button] Resume", Game.Run("click Settings\nclick Settings\nscreen"));
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -21,8 +21,9 @@ namespace Host
 			panel.FastForwardBtnImage = Kit.Button(c, "FastForward", null, b => panel.OnFastForwardBtnPressed(b)).image;
 			panel.FastForwardBtnImage.sprite = Kit.Sprite("FastForward");
 			panel.FastForwardSprite = Kit.Sprite("Normal Speed");
-			// The settings button also opens the pause menu (nothing else calls ShowPauseMenu).
-			panel.SettingsBtnImage = Kit.Button(c, "Settings", null, b => { panel.OnSettingsBtnPressed(b); room.ShowPauseMenu(); }).image;
+			// The settings button also opens the pause menu when it pauses, and closes it when it
+			// unpauses (nothing else calls ShowPauseMenu).
+			panel.SettingsBtnImage = Kit.Button(c, "Settings", null, b => { panel.OnSettingsBtnPressed(b); if (ControlPanelViewController.Paused) room.ShowPauseMenu(); else room.HidePauseMenu(); }).image;
 			panel.SettingsBtnImage.sprite = Kit.Sprite("Settings");
 			panel.AltSettingBtn = Kit.Sprite("Settings Pressed");
 
