@@ -41,18 +41,6 @@ public class LightHouse : TowerBase {
         {
             timesinceLastDamage += Time.fixedDeltaTime;          
 
-            Collider[] colliders = Physics.OverlapSphere(lightLocations[upgradeCount].transform.position, lightRange[upgradeCount]);
-            foreach (Collider col in colliders)
-            {
-
-                if (col.tag == this.monsterTag)
-                {
-
-                    col.GetComponent<MonsterBase>().TowerAttack(this);
-                }
-
-            }
-
             if(timesinceLastDamage >= this.fireDelay)
             {
                 Collider[] colliders2 = Physics.OverlapSphere(lightLocations[upgradeCount].transform.position, lightRange[upgradeCount]);

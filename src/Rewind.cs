@@ -24,6 +24,7 @@ public class Rewind : PowerUp
 
 	public Rewind(int rewindCount = 3)
 	{
+		this.rewindCount = rewindCount;
 		try {
 			Reset();
 		} catch(Exception e) {

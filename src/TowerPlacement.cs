@@ -151,7 +151,7 @@ public class TowerPlacement : MonoBehaviour
 	
 	public void Upgrade(GameObject tower)
 	{
-		if(tutorial.speaking) {
+		if(tutorial != null && tutorial.speaking) {
 			return;
 		}
 

@@ -145,6 +145,17 @@ public class ToyRuleTests
 		Assert.Equal(refund, CapManager.caps);
 	}
 
+	[Fact]
+	public void UpgradingThroughPlacementOnANightWithoutTutorialTakesTheCost()
+	{
+		Game.StartNight1();
+		Game.Run("wait 0.1");
+		GameObject toy = Object.Instantiate(Toys.Prefab("Soldier"), Grid.points[4, 7].position, Quaternion.identity);
+		CapManager.caps = 10;
+		Object.FindObjectOfType<TowerPlacement>().Upgrade(toy);
+		Assert.Equal(7, CapManager.caps);
+	}
+
 	static MonsterBase Spawn(string key, float x)
 	{
 		return Object.Instantiate(Monsters.Get(key), new Vector3(x, 0, -20), Quaternion.identity).GetComponent<MonsterBase>();
@@ -180,6 +191,20 @@ public class ToyRuleTests
 		m.TakeSplashDamage(Toys.Prefab(toy).GetComponent<TowerBase>(), m.transform.position);
 		Assert.Equal(damage, before - Health(m), 3);
 		Assert.Equal(speed, m.GetComponent<MonsterMovement>().speed, 3);
+	}
+
+	[Fact]
+	public void ALightHouseHitsAMonsterInRangeOnlyWhenItsFireDelayIsUp()
+	{
+		Game.StartNight1();
+		Game.Run("wait 0.1");
+		MonsterBase m = Spawn("SockWorm", 5);
+		Game.Run("wait 0.02");
+		Object.Instantiate(Toys.Prefab("Light House"), m.transform.position, Quaternion.identity).GetComponent<TowerBase>().OnTowerPlace();
+		Game.Run("wait 0.5");
+		Assert.Equal(20f, Health(m));
+		Game.Run("wait 0.6");
+		Assert.True(m == null || Health(m) < 20f);
 	}
 
 	[Fact]
