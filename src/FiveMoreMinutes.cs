@@ -15,7 +15,7 @@ public class FiveMoreMinutes : PowerUp
 	public override void Initialize ()
 	{
 		if (FiveMoreMinutesManager.spawntime >= 20f) {
-			FiveMoreMinutesManager.spawntime -= 5f;
+			FiveMoreMinutesManager.spawntime -= FiveMoreMinutesIncrease;
 		}
 	}
 }

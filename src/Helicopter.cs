@@ -10,7 +10,7 @@ public class Helicopter : TowerBase {
     // Update is called once per frame
     protected void Update()
     {
-        if (monsterAttacking != null && Vector3.Distance(monsterAttacking.transform.position, transform.position) > range)
+        if (monsterAttacking != null && Vector3.Distance(monsterAttacking.transform.position, transform.position) < range)
         {
             Vector3 shootingDirection = (monsterAttacking.transform.position - transform.position);
             shootingDirection.y = 0;

@@ -3,8 +3,8 @@
  * level and checks achievement conditions against them. Game code reports events through
  * EnemyOfTypeKilled and TowerOfTypeBuilt, brackets each wave with PreWaveReset and PostWaveCheck,
  * and calls LevelEndCheck when the level ends. Each scene load and each LevelEndCheck replace the
- * count dictionaries and reset the wave state. Only the types listed in EnemyDictionary and
- * TowerDictionary are counted.
+ * count dictionaries, clear the placed tower lists and reset the wave state. Only the types listed
+ * in EnemyDictionary and TowerDictionary are counted.
  */
 using UnityEngine;
 using System;
@@ -96,6 +96,8 @@ public class LevelAchievementTracker : MonoBehaviour
         // count of zero.
         killCounts = new EnemyDictionary();
         towerBuildCounts = new TowerDictionary();
+        placedUnicorns.Clear();
+        placedTowers.Clear();
         wavesSinceLastTowerPlaced = 0;
         waveStartTime = 0.0f;
     }

@@ -27,6 +27,11 @@ public class SkateboardTouched : MonoBehaviour
 
     void OnMouseDown()
     {
+        if (tracker == null)
+        {
+            return;
+        }
+
         tracker.BoardWasTouched( boardID );
         Debug.Log( "Board Touched: " + boardID );
         enabled = false;

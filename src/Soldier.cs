@@ -22,7 +22,8 @@ public class Soldier : TowerBase {
         base.Start();
 
         if (muzzleflashPool == null) {
-            muzzleflashPool = GameObject.Find("Muzzleflash Pool").GetComponent<ObjectPool>();
+            GameObject poolObject = GameObject.Find("Muzzleflash Pool");
+            muzzleflashPool = poolObject == null ? null : poolObject.GetComponent<ObjectPool>();
         }
         if (muzzleflashPool == null) {
             Debug.Log("Add a Muzzleflash Pool object to the scene!");

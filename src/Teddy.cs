@@ -31,8 +31,10 @@ public class Teddy : TowerBase {
         marble = Instantiate(marblePrefab);
         marble.SetActive(false);
         if (marblePool == null) {
-            marblePool = GameObject.Find("Marble Pool").GetComponent<ObjectPool>();
-            marbleTime = marblePool.maxTime;
+            GameObject poolObject = GameObject.Find("Marble Pool");
+            marblePool = poolObject == null ? null : poolObject.GetComponent<ObjectPool>();
+            if (marblePool != null)
+                marbleTime = marblePool.maxTime;
         }
 
 
@@ -113,8 +115,8 @@ public class Teddy : TowerBase {
             marble.SetActive(true);
             timeSinceThrow = 0f;
             marbleTime = originalMarbleTime * distance / range;
+            Invoke("ActualAttackMonster", marbleTime);
         }
-        Invoke("ActualAttackMonster", marbleTime);
     }
 
     protected void ActualAttackMonster() {

@@ -124,6 +124,7 @@ public class TowerManager : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		instance = null;
+		if (instance == this)
+			instance = null;
 	}
 }

@@ -330,6 +330,10 @@ public class TowerPlacement : MonoBehaviour
 					if(!string.IsNullOrEmpty(towerTypeUsed)) {
 						PlaceTower(gridX, gridZ);
 					}
+					if(grabbedTower) {
+						Destroy(grabbedTower);
+						grabbedTower = null;
+					}
 				}
 				else {
 					Destroy(grabbedTower);

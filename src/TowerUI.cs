@@ -63,11 +63,11 @@ public class TowerUI : UIElement
 
         float time = 0;
 
-        // Rises at 2 * topHeight per unit of time; the snap after the loop fixes the peak exactly.
+        // Rises at 2 * topHeight / hopTime per unit of time; the snap after the loop fixes the peak exactly.
         while (time < hopTime / 2)
         {
             Vector3 newPosition = transform.position;
-            newPosition.y = originalY + time * 2 * topHeight;
+            newPosition.y = originalY + time * 2 * topHeight / hopTime;
 
             transform.position = newPosition;
 
@@ -85,7 +85,7 @@ public class TowerUI : UIElement
         while (time > 0)
         {
             Vector3 newPosition = transform.position;
-            newPosition.y = originalY + time * 2 * topHeight;
+            newPosition.y = originalY + time * 2 * topHeight / hopTime;
 
             transform.position = newPosition;
 
