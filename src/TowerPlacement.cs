@@ -151,7 +151,7 @@ public class TowerPlacement : MonoBehaviour
 	
 	public void Upgrade(GameObject tower)
 	{
-		if(tutorial.speaking) {
+		if(tutorial != null && tutorial.speaking) {
 			return;
 		}
 
@@ -329,6 +329,10 @@ public class TowerPlacement : MonoBehaviour
 				else if(towersCanBePlaced(Grid.points[gridX, gridZ])) { 
 					if(!string.IsNullOrEmpty(towerTypeUsed)) {
 						PlaceTower(gridX, gridZ);
+					}
+					if(grabbedTower) {
+						Destroy(grabbedTower);
+						grabbedTower = null;
 					}
 				}
 				else {
