@@ -103,7 +103,7 @@ public class AnxietyCounter : MonoBehaviour
         }
         else
         {
-            int index = Mathf.CeilToInt((anxietySprites.Length - 1) * anxiety / (maxAnxiety - 1));
+            int index = Mathf.CeilToInt((float)(anxietySprites.Length - 1) * anxiety / (maxAnxiety - 1));
             GameObject.Find("Casey").GetComponent<SpriteRenderer>().sprite = anxietySprites[index];
             GameObject.Find("Casey").GetComponent<Animator>().runtimeAnimatorController = anxietyAnimations[index];
 
@@ -169,9 +169,12 @@ public class AnxietyCounter : MonoBehaviour
             tower.fireDelay = float.PositiveInfinity;
         }
 
-        fmodController.getParameter("Anxiety").setValue(10);
-        fmodController.getParameter("enemyPrescence").setValue(0f);
-        fmodController.getParameter("Boss").setValue(0);
+        if (fmodController != null)
+        {
+            fmodController.getParameter("Anxiety").setValue(10);
+            fmodController.getParameter("enemyPrescence").setValue(0f);
+            fmodController.getParameter("Boss").setValue(0);
+        }
         NightManager.SeeyaNerds();
 
         gameOver = true;

@@ -98,8 +98,8 @@ public class GridManager : MonoBehaviour
 		// which calls SetActive on the indicator.
 		CalculateAdjacency ();
 		//Find the end point and do a * given end point as destination (which is the small perfectly straight/linear part of our hybrid alg)
-		int endX = Mathf.RoundToInt (endPoints [0].x);
-		int endZ = Mathf.RoundToInt (endPoints [0].z);
+		int endX = Mathf.Clamp (Mathf.RoundToInt (endPoints [0].x), 0, Grid.points.GetUpperBound (0));
+		int endZ = Mathf.Clamp (Mathf.RoundToInt (endPoints [0].z), 0, Grid.points.GetUpperBound (1));
 		GridPt endpt = Grid.points [endX, endZ];
 
 		//And recalulate our map of prev points, needed for below:
@@ -172,7 +172,7 @@ public class GridManager : MonoBehaviour
 		for (int j = 0; j < startingPoints.Length; j++)
 		{
 			GridPt prev = null;
-			foreach (GridPt pth in oldPaths[j])
+			foreach (GridPt pth in oldPaths[j * endPoints.Length])
 			{
 				//Do a preliminary (effortless) check to see if this path can be affected at all by path change, to save time
 				if (pt == pth)
@@ -208,18 +208,20 @@ public class GridManager : MonoBehaviour
 				GridPt startpt = Grid.points [startingX, startingZ];
 				
 				// Each path is rebuilt by following seenPathNext from the start cell until a null
-				// link. Only slots 0 to startingPoints.Length - 1 are rebuilt, so with several end
-				// points the other slots keep what RecalculateMonsterPaths stored.
-				paths [i] = new List<GridPt> (40);
+				// link. Only each start's slot for the first end point (i * endPoints.Length) is
+				// rebuilt, so with several end points the other slots keep what
+				// RecalculateMonsterPaths stored.
+				int slot = i * endPoints.Length;
+				paths [slot] = new List<GridPt> (40);
 				for (GridPt pathPoint = startpt; pathPoint != null; pathPoint = pathPoint.seenPathNext)
 				{
-					paths[i].Add (pathPoint);
+					paths[slot].Add (pathPoint);
 				}
 				if (finalUpdate)
 				{
 					// Only a final update moves the baseline; otherwise the next call still
 					// compares against the previous oldPaths.
-					oldPaths [i] = paths [i];
+					oldPaths [slot] = paths [slot];
 				}
 			}
 		}
@@ -229,7 +231,7 @@ public class GridManager : MonoBehaviour
 			{
 				// No old path was affected, so the drawn paths revert to the baseline lists
 				// themselves, not copies.
-				paths[i] = oldPaths[i];
+				paths[i * endPoints.Length] = oldPaths[i * endPoints.Length];
 			}
 		}
 		// Redraws every slot, rebuilt or not; each renderer gets one vertex per path point, raised

@@ -47,7 +47,7 @@ public class MonsterBase : MonoBehaviour {
 	// Update is called once per frame
 	protected virtual void Update () {
 		lifeTime += Time.deltaTime;
-		if(lifeTime >= (60 * 1000))
+		if(lifeTime >= 60)
 		{
 			AchievementsManager.Award(AchievementsManager.LikeHerdingACat);
 		}
@@ -114,7 +114,7 @@ public class MonsterBase : MonoBehaviour {
 		}
 
 		if(tower is LightHouse){
-			damage = 1f;
+			damage = LighthouseDamage;
 		}
 
 		healthScript.DoDamage(damage);

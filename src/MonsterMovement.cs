@@ -64,7 +64,7 @@ public class MonsterMovement : MonoBehaviour {
 		    }
 
 			currentPt = RecalculateCurrentPosition();
-			GridPt nextPt = currentPt.next;
+			GridPt nextPt = currentPt == null ? null : currentPt.next;
 			if (nextPt != null) {
 				nextPoint = nextPt.position;
 			} else {
@@ -192,6 +192,7 @@ public class MonsterMovement : MonoBehaviour {
 		GetComponent<MonsterHealth>().DestroyHealthBar();
 		this.tag = "Untagged";
 		speed *= 2;
+		oldSpeed *= 2;
 		SpriteRenderer[] renderers = GetComponentsInChildren<SpriteRenderer> ();
 
 		foreach(SpriteRenderer rend in renderers) {

@@ -167,8 +167,8 @@ public class NightManager : MonoBehaviour {
 
 		// Build the grid before the first wave, so monsters can path through an already-build grid
 		Vector3 end = gridManager.endPoints[0];
-		int xPos = Mathf.RoundToInt(end.x);
-		int zPos = Mathf.RoundToInt(end.z);
+		int xPos = Mathf.Clamp(Mathf.RoundToInt(end.x), 0, Grid.points.GetUpperBound(0));
+		int zPos = Mathf.Clamp(Mathf.RoundToInt(end.z), 0, Grid.points.GetUpperBound(1));
 		Pathfinding.RecalculatePrevDict( Grid.points[xPos, zPos], false );
 	}
 
@@ -276,7 +276,7 @@ public class NightManager : MonoBehaviour {
 		style.fontSize = 54;
 		style.normal.textColor = Color.white;
 		
-		if(smiling) {
+		if(smiling && !nextWave) {
 			smiling = false;
 			caseyAnim.SetBool("Smile", false);
 			caseyShadowAnim.SetBool("Smile", false);

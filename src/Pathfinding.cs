@@ -204,17 +204,17 @@ public static class Pathfinding {
 		if (Mathf.Abs (horiz) < Mathf.Abs (vert)) {
 			// 1) to the min difference
 			// 2) then straight lines
-			int distance = vert + 1;
+			int distance = Mathf.Abs (vert) + 1;
 			GridPt[] array = new GridPt[distance];
 
 			//will give some array/stack of points to get from startNode to finalPt
-			for (int i = 0; i < horiz; ++i) {
+			for (int i = 0; i < Mathf.Abs (horiz); ++i) {
 				// For start (0,0) and end (2,5) this gives (0,0) and (1,1), and then x stays at 2
 				// while z runs from 2 to 5.
 				array [i] = Grid.points[startNode.x + (int)(i * Mathf.Sign(horiz)), startNode.z + (int)(i * Mathf.Sign(vert))];
 			}
 
-			for (int i = horiz; i <= vert; ++i) {
+			for (int i = Mathf.Abs (horiz); i <= Mathf.Abs (vert); ++i) {
 				array [i] = Grid.points[endNode.x, startNode.z + (int)(i * Mathf.Sign(vert))];
 			}
 
@@ -223,7 +223,7 @@ public static class Pathfinding {
 			return new Stack<GridPt> (array);
 
 		} else {
-			int distance = horiz + 1;
+			int distance = Mathf.Abs (horiz) + 1;
 
 			GridPt[] array = new GridPt[distance];
 
@@ -234,7 +234,7 @@ public static class Pathfinding {
 				array [i] = Grid.points[startNode.x + (int)(i * Mathf.Sign(horiz)), startNode.z + (int)(i * Mathf.Sign(vert))];
 			}
 
-			for (int i = Mathf.Abs(vert); i <= horiz; ++i) {
+			for (int i = Mathf.Abs(vert); i <= Mathf.Abs(horiz); ++i) {
 				array [i] = Grid.points[startNode.x + (int)(i * Mathf.Sign(horiz)), endNode.z];
 			}
 

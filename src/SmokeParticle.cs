@@ -9,7 +9,7 @@ public class SmokeParticle : MonoBehaviour {
         yVelocity = 2;
         deathTimer = 0.5f;
         int rand = Random.Range(0, 359);
-        int rand2 = Random.Range(0, 100);
+        float rand2 = Random.Range(0, 100) / 100f;
         GetComponent<SpriteRenderer>().color = new Vector4(rand2, rand2 ,rand2, 1);
         transform.Rotate(Vector3.right * rand);
 	}

@@ -59,6 +59,19 @@ public class AchievementTests
 	}
 
 	[Fact]
+	public void AMonsterAliveForAMinuteEarnsLikeHerdingACat()
+	{
+		Game.StartNight1();
+		List<string> earned = Earned();
+		GameObject bunny = (GameObject)Object.Instantiate(MonsterManager.instance.GetPrefab("DustBunny"));
+		bunny.GetComponent<MonsterMovement>().enabled = false;
+		Game.Run("wait 59");
+		Assert.DoesNotContain("LikeHerdingACat", earned);
+		Game.Run("wait 1.1");
+		Assert.Contains("LikeHerdingACat", earned);
+	}
+
+	[Fact]
 	public void AnAchievementIsAwardedOnceAndAnUnknownNameIsRefused()
 	{
 		Game.Start();

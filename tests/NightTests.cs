@@ -1,5 +1,6 @@
 // A night through the host's night scenes: waves of monsters walk to the bed, the night ends in
 // Game Over or with stars and coins; and the rules the night rests on.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,6 +39,49 @@ public class NightTests
 		Assert.Equal("towerSelector", Application.loadedLevelName);
 		Assert.Equal(8, PlayerPrefs.GetInt("IntLevelWanted"));
 	}
+
+	[Fact]
+	public void APerfectWavePlaysItsSoundOnce()
+	{
+		Game.Start("BedroomNight2");
+		Game.Run("key P\nwait 11\nclick Slot 1\nwait 0.1");
+		Assert.Contains("playing Perfect Wave", Game.Run("state"));
+		Assert.DoesNotContain("playing Perfect Wave", Game.Run("wait 1.5\nstate"));
+	}
+
+	[Fact]
+	public void AMonsterBoxedInWaitsAndOneSlowedAtTheBedKeepsItsDoubledSpeed()
+	{
+		Game.StartNight1();
+		Game.Run("wait 10");
+		Transform walker = Object.FindObjectOfType<MonsterMovement>().transform;
+		int x = Mathf.RoundToInt(walker.position.x), z = Mathf.RoundToInt(walker.position.z);
+		for (int i = x - 1; i <= x + 1; i++)
+			for (int j = z - 1; j <= z + 1; j++) Grid.points[i, j].SetOccupied(true);
+		Game.Run("wait 1");
+		Assert.Equal(0, Player.exceptionCount);
+
+		MonsterMovement bunny = ((GameObject)Object.Instantiate(MonsterManager.instance.GetPrefab("DustBunny"))).GetComponent<MonsterMovement>();
+		Game.Run("wait 0.02");
+		bunny.SlowDown(0.5f, 0.5f, 1f);
+		bunny.SendMessage("OnReachBed");
+		Game.Run("wait 0.6");
+		Assert.Equal(3f, bunny.speed, 3);
+	}
+
+	[Fact]
+	public void SmokeParticlesAreGrey()
+	{
+		Game.StartNight1();
+		GameObject[] smoke = Enumerable.Range(0, 3).Select(i => new GameObject()).ToArray();
+		foreach (GameObject go in smoke) { go.AddComponent<SpriteRenderer>(); go.AddComponent<SmokeParticle>(); }
+		Game.Run("wait 0.02");
+		foreach (Color c in smoke.Select(go => go.GetComponent<SpriteRenderer>().color))
+		{
+			Assert.InRange(c.r, 0f, 1f);
+			Assert.Equal(c.r, c.b);
+		}
+	}
 }
 
 public class NightRuleTests
@@ -63,6 +107,38 @@ public class NightRuleTests
 		Assert.Same(end, walked.Last());
 		Assert.DoesNotContain(blocked, around.Concat(walked));
 		Assert.DoesNotContain(around.Concat(walked), p => !p.floor);
+	}
+
+	[Theory]
+	[InlineData(5, 4, 1, 1)]
+	[InlineData(5, 6, 3, 1)]
+	public void AFlyingPathGoesLeftAndDownToo(int x, int z, int endX, int endZ)
+	{
+		Game.StartNight1();
+		Stack<GridPt> path = Pathfinding.FlyingAStar(Grid.points[x, z], Grid.points[endX, endZ]);
+		Assert.Equal(Mathf.Max(x - endX, z - endZ) + 1, path.Count);
+		Assert.Same(Grid.points[endX, endZ], path.Peek());
+		Assert.Same(Grid.points[x, z], path.Last());
+	}
+
+	[Fact]
+	public void AGridWithTwoStartsAndTwoEndsKeepsEachPairsPathAndClampsAnEndOffTheGrid()
+	{
+		Game.Start("BedroomNight1");
+		GridManager scene = Object.FindObjectOfType<GridManager>();
+		GameObject go = new GameObject();
+		go.SetActive(false);
+		GridManager grid = go.AddComponent<GridManager>();
+		grid.placeIndicator = scene.placeIndicator;
+		grid.lineRenderPrefab = scene.lineRenderPrefab;
+		grid.startingPoints = new[] { new Vector3(0, 0, 4), new Vector3(0, 0, 7) };
+		grid.endPoints = new[] { new Vector3(11.6f, 0, 4), new Vector3(11, 0, 1) };
+		go.SetActive(true);
+		Game.Run("wait 0.02");
+		grid.RecalculateSeenPaths(Grid.points[0, 0], true);
+
+		Assert.Equal(new[] { 4, 1, 4, 1 }, grid.paths.Select(p => p.Last().z));
+		Assert.Same(Grid.points[0, 7], grid.paths[2][0]);
 	}
 
 	[Theory]
@@ -108,7 +184,11 @@ public class NightRuleTests
 		anxiety.Increment();
 		anxiety.Increment();
 		Assert.Equal(2, anxiety.anxiety);
+		Assert.Equal("Casey Worried", GameObject.Find("Casey").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.False(anxiety.gameOver);
+		Object.Destroy(Camera.main.GetComponent<FMOD_StudioEventEmitter>());
+		Game.Run("wait 0.02");
+		anxiety.Start();
 		anxiety.BossHit();
 		anxiety.Increment();
 		Assert.Equal(10, anxiety.anxiety);

@@ -160,7 +160,7 @@ public class ToyRuleTests
 	[InlineData("DustBunny", "Teddy", 2, 1.5f)]
 	[InlineData("DustBunny", "Penguin", 0, 0.6f)]
 	[InlineData("DustBunny", "Unicorn", 1, 0.75f)]
-	[InlineData("DustBunny", "Light House", 1, 1.5f)]
+	[InlineData("DustBunny", "Light House", 1000, 1.5f)]
 	[InlineData("DustBunny", "Helicopter", 1, 1.5f)]
 	[InlineData("DustBunny", "Blocks", 0, 1.5f)]
 	[InlineData("CoatBoss", "Robot", 1, 0.8f)]
