@@ -69,6 +69,6 @@ public class MonsterCounter : MonoBehaviour
 	
 	private void OnGUI ()
 	{
-		GUI.Label (new Rect (0.1f, 0.9f, 1, 1), deadMonsters.ToString ());
+		GUI.Label (new Rect (Screen.width * 0.1f, Screen.height * 0.9f, Screen.width, Screen.height), deadMonsters.ToString ());
 	}
 }

@@ -76,7 +76,10 @@ public class Sunrise : MonoBehaviour
 			}
 		}
 		
-		if (Input.GetKeyDown (KeyCode.T))
+		if (flash && Input.GetKeyDown (KeyCode.T))
+		{
+			CancelInvoke ("Flash");
 			Flash();
+		}
 	}
 }

@@ -371,7 +371,7 @@ public class RegularWave:Wave {
             int shouldBeSpawned = 0;
 
             if (spawnCurve == null) {
-                shouldBeSpawned = Mathf.RoundToInt(time * totalMonstersAtStart);
+                shouldBeSpawned = Mathf.RoundToInt(Mathf.Clamp01(time) * totalMonstersAtStart);
                 Debug.Log ("Spawn Curve is null, using default linear curve.");
             } else {
                 float val = spawnCurve.Evaluate(time);
