@@ -397,8 +397,8 @@ public class TowerPlacement : MonoBehaviour
 		gridManager.RecalculateSeenPaths(changedPoint, true);
 		
 		Vector3 target = gridManager.endPoints[0];
-		int endX = Mathf.RoundToInt(target.x);
-		int endZ = Mathf.RoundToInt(target.z);
+		int endX = Mathf.Clamp(Mathf.RoundToInt(target.x), 0, Grid.points.GetUpperBound(0));
+		int endZ = Mathf.Clamp(Mathf.RoundToInt(target.z), 0, Grid.points.GetUpperBound(1));
 		GridPt endGridPt = Grid.points[endX, endZ];
 		
 		Pathfinding.RecalculatePrevDict(endGridPt, false);
