@@ -153,7 +153,7 @@ public class ObjectPool : MonoBehaviour {
 
 		Animator anim = retObj.GetComponent<Animator>();
 		if (anim != null) {
-			anim.speed = 1.0f / Time.timeScale;
+			anim.speed = Time.timeScale == 0 ? 1.0f : 1.0f / Time.timeScale;
 		}
 
 		return retObj;
