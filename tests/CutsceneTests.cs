@@ -1,4 +1,4 @@
-// Credits and cutscenes (issue 15): the credits' way back to the menu, the intro's fades and the
+// Credits and cutscenes: the credits' way back to the menu, the intro's fades and the
 // intro slideshow.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Analytics, Facebook and platform services (issue 14): what the game sends through the stand-ins.
+// Analytics, Facebook and platform services: what the game sends through the stand-ins.
 using System.IO;
 using System.Linq;
 using Host;
