@@ -82,9 +82,9 @@ public class AchievementsManager : MonoBehaviour
         }
     }
 
-    private static void HandleReportProgress(bool obj)
+    private static void HandleReportProgress(bool success)
     {
-        if (obj)
+        if (success)
         {
             Debug.Log( "Achievement Report Successful." );
         }

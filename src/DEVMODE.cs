@@ -13,7 +13,7 @@ public class DEVMODE : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
 	}
 
-    void OnLevelWasLoaded(int num) {
+    void OnLevelWasLoaded(int level) {
         if (Application.loadedLevelName == "Store (Current)") {
             Unibiller.CreditBalance("Gold Coin", 100);
         }

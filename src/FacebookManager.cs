@@ -153,12 +153,10 @@ public class FacebookManager : MonoBehaviour
             Mixpanel.SuperProperties.Remove("Date: Facebook Connect");
             Mixpanel.SuperProperties.Add("Date: Facebook Connect", PlayerPrefs.GetString("fbconnect", "Connect Failed"));
 
-            var a = "Connected to Facebook";
-            var b = new Dictionary<string, System.Object>()
+            SplytManager.SendEvent("Connected to Facebook", new Dictionary<string, System.Object>()
             { 
                 {"Time", PlayerPrefs.GetString("fbconnect", "Connect Failed")}
-            };
-            SplytManager.SendEvent(a, b);
+            });
 
             Mixpanel.SuperProperties.Remove("Demographic Data: User Type");
             Mixpanel.SuperProperties.Add("Demographic Data: User Type", "Facebook");

@@ -60,9 +60,9 @@ public class GameCenter : MonoBehaviour
     }
 
 
-    void OnResetAchievements(bool obj)
+    void OnResetAchievements(bool success)
     {
-        if (obj)
+        if (success)
         {
             Debug.Log( "Achievements Reset" );
         }

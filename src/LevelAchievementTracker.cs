@@ -218,12 +218,12 @@ public class LevelAchievementTracker : MonoBehaviour
     /// Every tower goes into placedTowers and resets the wave counter, but only types listed in
     /// TowerDictionary add to the build counts used by ValueTotal.
     /// </summary>
-    public void TowerOfTypeBuilt( TowerBase t )
+    public void TowerOfTypeBuilt( TowerBase tower )
     {
         // Unicorn Army
-        if (t.GetType() == typeof( Unicorn ))
+        if (tower.GetType() == typeof( Unicorn ))
         {
-            placedUnicorns.Add( t as Unicorn );
+            placedUnicorns.Add( tower as Unicorn );
             if (placedUnicorns.Count >= (Unicorn.maxPairs * 2))
             {
                 
@@ -231,12 +231,12 @@ public class LevelAchievementTracker : MonoBehaviour
         }
 
         // Register the placement of the tower
-        placedTowers.Add( t );
+        placedTowers.Add( tower );
 
         wavesSinceLastTowerPlaced = 0;
-        if (towerBuildCounts.ContainsKey( t.GetType() ))
+        if (towerBuildCounts.ContainsKey( tower.GetType() ))
         {
-            towerBuildCounts[t.GetType()]++;
+            towerBuildCounts[tower.GetType()]++;
         }
     }
 

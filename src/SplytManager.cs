@@ -200,9 +200,9 @@ public class SplytManager : MonoBehaviour {
 		Mixpanel.SendEvent (eventName, properties);
 	}
 
-	public static void CalculateHighestLevel(int name){
+	public static void CalculateHighestLevel(int level){
 		string levelUnlockedString;
-		LevelIntList.TryGetValue (name, out levelUnlockedString);
+		LevelIntList.TryGetValue (level, out levelUnlockedString);
 			
 		Mixpanel.SendPeople (Mixpanel.DistinctID, new Dictionary<string, object>() {
 			{"Highest Level Unlocked", levelUnlockedString}});
@@ -233,7 +233,7 @@ public class SplytManager : MonoBehaviour {
 	}
 
 	void setupLevelIntList(){
-		Dictionary<int, string> LevelDictionary = new Dictionary<int, string>{
+		LevelIntList = new Dictionary<int, string>{
 			{7, "BedroomNight1"},{8, "BedroomNight2"},{9, "BedroomNight3"}
 
 				,{10, "LivingRoom1"},{11, "LivingRoom2"},{12, "LivingRoom3"}
@@ -242,8 +242,6 @@ public class SplytManager : MonoBehaviour {
 				{20, "attic2"},{21, "attic3" }, {22, "Garage1"},{23, "Garage2"},{24, "Garage3"}
 
 			};
-	
-		LevelIntList = LevelDictionary;
 
 	}
 

@@ -19,9 +19,9 @@ public class ThatsAlotOfSkateboardAchievementTracker : MonoBehaviour
     public void BoardWasTouched(int id)
     {
         boards[id] = true;
-        foreach (var b in boards)
+        foreach (var touched in boards)
         {
-            if (!b)
+            if (!touched)
             {
                 return;
             }
