@@ -142,9 +142,9 @@ public class LevelInfoTS : MonoBehaviour {
         return AvailableTowers[LvlName];
     }
 
-    public static string GetLevelName(int n)
+    public static string GetLevelName(int sceneNumber)
     {
         // Any scene number outside 6–24, such as a menu scene, throws KeyNotFoundException.
-        return LevelInts[n];
+        return LevelInts[sceneNumber];
     }
 }

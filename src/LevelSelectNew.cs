@@ -91,8 +91,8 @@ public class LevelSelectNew : MonoBehaviour
 
 		roomDescription = GameObject.Find ("Boss Text").GetComponent<Text> ();
 		roomDescription.text = roomDescriptions [0];
-		canvasRoomTitle = GameObject.Find ("Room Name").GetComponent<Text>() as Text;
-		canvasRoomNumber = GameObject.Find ("Level Number").GetComponent<Text>() as Text;
+		canvasRoomTitle = GameObject.Find ("Room Name").GetComponent<Text>();
+		canvasRoomNumber = GameObject.Find ("Level Number").GetComponent<Text>();
 
 		Round1 = GameObject.Find ("Round 1").GetComponent<Text>();
 		Round2 = GameObject.Find ("Round 2").GetComponent<Text>();
@@ -258,13 +258,13 @@ public class LevelSelectNew : MonoBehaviour
 				if(starScore > 0 || devMode)
 				{
 					string buttonPath = "Play Button "+ (i+1).ToString ();
-					GameObject.Find (buttonPath).GetComponentInChildren<Text>().text = "Play!".ToString();
+					GameObject.Find (buttonPath).GetComponentInChildren<Text>().text = "Play!";
 					GameObject.Find (buttonPath).GetComponent<Button> ().interactable = true;
 				}
 				else
 				{
 					string buttonPath = "Play Button "+ (i+1).ToString ();
-					GameObject.Find (buttonPath).GetComponentInChildren<Text>().text = "Locked!".ToString();
+					GameObject.Find (buttonPath).GetComponentInChildren<Text>().text = "Locked!";
 					GameObject.Find (buttonPath).GetComponent<Button> ().interactable = false;
 					
 				}

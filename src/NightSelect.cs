@@ -63,39 +63,39 @@ public class NightSelect : MonoBehaviour {
 		
 		if (roomName == "Bedroom") {
 			if (PlayerPrefs.GetInt ("highestUnlock") < levelNumber) {
-				GameObject obj;
+				GameObject lockIcon;
 				
 				Debug.Log("I'm here!");
 				
-				obj = GameObject.Instantiate (levelSelect.lockIcon) as GameObject;
+				lockIcon = GameObject.Instantiate (levelSelect.lockIcon) as GameObject;
 				
 				// The local scale and position are set after parenting, so they place the icon in
 				// the tile's corner.
-				obj.transform.parent = transform;
+				lockIcon.transform.parent = transform;
 				
-				obj.transform.localScale = new Vector3 (0.4f, 0.4f, 0.4f);
+				lockIcon.transform.localScale = new Vector3 (0.4f, 0.4f, 0.4f);
 				
-				obj.transform.localPosition = new Vector3 (-0.4f, 0.45f, -0.1f);
+				lockIcon.transform.localPosition = new Vector3 (-0.4f, 0.45f, -0.1f);
 				
-				obj.transform.rotation = Quaternion.identity;
+				lockIcon.transform.rotation = Quaternion.identity;
 			}
 		} else {
 			// Rooms other than the Bedroom unlock one level earlier. With highestUnlock 5, a
 			// Bedroom level 6 is locked, but a LivingRoom level 6 is not, since 5 < 5 is false.
 			if (PlayerPrefs.GetInt ("highestUnlock") < levelNumber - 1) {
-				GameObject obj;
+				GameObject lockIcon;
 				
 				Debug.Log("I'm here!");
 				
-				obj = GameObject.Instantiate (levelSelect.lockIcon) as GameObject;
+				lockIcon = GameObject.Instantiate (levelSelect.lockIcon) as GameObject;
 				
-				obj.transform.parent = transform;
+				lockIcon.transform.parent = transform;
 				
-				obj.transform.localScale = new Vector3 (0.4f, 0.4f, 0.4f);
+				lockIcon.transform.localScale = new Vector3 (0.4f, 0.4f, 0.4f);
 				
-				obj.transform.localPosition = new Vector3 (-0.4f, 0.45f, -0.1f);
+				lockIcon.transform.localPosition = new Vector3 (-0.4f, 0.45f, -0.1f);
 				
-				obj.transform.rotation = Quaternion.identity;
+				lockIcon.transform.rotation = Quaternion.identity;
 			}			
 		}
 		

@@ -80,11 +80,9 @@ public class OptionsCanvasManager : MonoBehaviour {
 
 		// Any value other than 1 shows "Off", so -1 and an unexpected stored value both read as
 		// off.
-		string textTutorial = tutorialEnabled == 1 ? "Tutorial: On" : "Tutorial: Off";
-		tutorialText.text = textTutorial;
+		tutorialText.text = tutorialEnabled == 1 ? "Tutorial: On" : "Tutorial: Off";
 
-		string textShowGrid = gridAlways == 1 ? "Show Grid: Always" : "Show Grid: When Placing";
-		showGridText.text = textShowGrid;
+		showGridText.text = gridAlways == 1 ? "Show Grid: Always" : "Show Grid: When Placing";
 
 		// These copies are the only path from the sliders to OptionsManager, which reads them
 		// every frame, so slider moves change the live volumes before Confirm is pressed.

@@ -137,11 +137,11 @@ public class OptionsManagerOld : MonoBehaviour {
 				instance.displayOptions = false;
 				// MenuButton objects are turned back on, both their script and their renderer and
 				// collider, so each one must carry both components.
-				foreach(MenuButton arrow in FindObjectsOfType(typeof(MenuButton)))
+				foreach(MenuButton button in FindObjectsOfType(typeof(MenuButton)))
 				{
-					arrow.enabled = true;
-					arrow.GetComponent<Renderer>().enabled = true;
-					arrow.GetComponent<Collider>().enabled = true;
+					button.enabled = true;
+					button.GetComponent<Renderer>().enabled = true;
+					button.GetComponent<Collider>().enabled = true;
 				}
 			}
 			//CONFIRM
@@ -150,11 +150,11 @@ public class OptionsManagerOld : MonoBehaviour {
 				SaveToPlayerPrefs ();
 				displayOptions = false;
 				instance.displayOptions = false;
-				foreach(MenuButton arrow in FindObjectsOfType(typeof(MenuButton)))
+				foreach(MenuButton button in FindObjectsOfType(typeof(MenuButton)))
 				{
-					arrow.enabled = true;
-					arrow.GetComponent<Renderer>().enabled = true;
-					arrow.GetComponent<Collider>().enabled = true;
+					button.enabled = true;
+					button.GetComponent<Renderer>().enabled = true;
+					button.GetComponent<Collider>().enabled = true;
 				}
 			}
 		}

@@ -24,17 +24,17 @@ public class RuntimeObjectManager : MonoBehaviour
 			Destroy (gameObject);
 	}
 	
-	public static GameObject NewRuntimeTower(GameObject obj, Vector3 position, Quaternion rotation)
+	public static GameObject NewRuntimeTower(GameObject prefab, Vector3 position, Quaternion rotation)
 	{
-		GameObject o = Instantiate (obj, position, rotation) as GameObject;
-		o.transform.parent = instance.towerParent;
-		return o;
+		GameObject tower = Instantiate (prefab, position, rotation) as GameObject;
+		tower.transform.parent = instance.towerParent;
+		return tower;
 	}
 	
-	public static GameObject NewRuntimeMonster(GameObject obj, Vector3 position, Quaternion rotation)
+	public static GameObject NewRuntimeMonster(GameObject prefab, Vector3 position, Quaternion rotation)
 	{
-		GameObject o = Instantiate (obj, position, rotation) as GameObject;
-		o.transform.parent = instance.monsterParent;
-		return o;
+		GameObject monster = Instantiate (prefab, position, rotation) as GameObject;
+		monster.transform.parent = instance.monsterParent;
+		return monster;
 	}
 }

@@ -23,9 +23,9 @@ public class ShowProgress : MonoBehaviour
 		if(showProgress)
 		{
 			int waveNum = NightManager.instance.night.currentWaveIndex;
-			int waveCaps = NightManager.instance.night.waves.Length;
+			int waveCount = NightManager.instance.night.waves.Length;
 					
-			GUI.Box(new Rect(Screen.width/2 - (Screen.width * (3f/10))/2, 0, (Screen.width * (3f/10)), (Screen.height * (10f/100))), "Wave " + (waveNum + 1) + "/" + waveCaps);
+			GUI.Box(new Rect(Screen.width/2 - (Screen.width * (3f/10))/2, 0, (Screen.width * (3f/10)), (Screen.height * (10f/100))), "Wave " + (waveNum + 1) + "/" + waveCount);
 		}
 	}
 }
