@@ -68,18 +68,18 @@ public class TowerData : MonoBehaviour {
 
     private void Awake() {
         //Initialize descriptions here
-        Dictionary<string, string> temp = new Dictionary<string, string>();
-        temp.Add("Soldier", SoldierDesc);
-        temp.Add("Penguin", PenguinDesc);
-        temp.Add("Teddy", TeddyDesc);
-        temp.Add("Blocks", BlockDesc);
-        temp.Add("Firetruck", FiretruckDesc);
-        temp.Add("Robot", RobotDesc);
-        temp.Add("Helicopter", HelicopterDesc);
-        temp.Add("Unicorn", UnicornDesc);
-        temp.Add("Light House", LightHouseDesc);
+        Dictionary<string, string> descriptions = new Dictionary<string, string>();
+        descriptions.Add("Soldier", SoldierDesc);
+        descriptions.Add("Penguin", PenguinDesc);
+        descriptions.Add("Teddy", TeddyDesc);
+        descriptions.Add("Blocks", BlockDesc);
+        descriptions.Add("Firetruck", FiretruckDesc);
+        descriptions.Add("Robot", RobotDesc);
+        descriptions.Add("Helicopter", HelicopterDesc);
+        descriptions.Add("Unicorn", UnicornDesc);
+        descriptions.Add("Light House", LightHouseDesc);
 
-        TowerDesc = temp;
+        TowerDesc = descriptions;
 
         Towers = new List<Tower>();
         Soldier = new Tower("Soldier", false, SoldierPrefab, SoldierIcon, 6, SoldierSprite, 50);

@@ -212,18 +212,18 @@ public class TowerSelector : MonoBehaviour
 
 	private void UnlockedTowersStringParse()
 	{
-		string StrTst = PlayerPrefs.GetString("AllUnlockedTowers");
-		for(int i = 0; i < StrTst.Length; i++)
+		string saveString = PlayerPrefs.GetString("AllUnlockedTowers");
+		for(int i = 0; i < saveString.Length; i++)
 		{
-			if(StrTst[i] == '/')
+			if(saveString[i] == '/')
 			{
 				break;
 			}
 			string sub = string.Empty;
 
-			for(; StrTst[i] != ','; i++)
+			for(; saveString[i] != ','; i++)
 			{
-				sub += StrTst[i];
+				sub += saveString[i];
 			}
 			UnlockedTowers.Add(sub);
 		}
@@ -261,7 +261,7 @@ public class TowerSelector : MonoBehaviour
 			return;
 		}
 		//Make sure that the powerup costs texts are not displayed when showing Towers
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < numTowersDisplay; i++)
 		{
 			BigPowerupCounters[i].color = new Color(BigPowerupCounters[i].color.r, BigPowerupCounters[i].color.g, BigPowerupCounters[i].color.b, 0);
 			costs[i].color = new Color(costs[i].color.r, costs[i].color.g, costs[i].color.b, 255);
@@ -271,7 +271,7 @@ public class TowerSelector : MonoBehaviour
 			FrameRedCircles[i].color = new Color(FrameRedCircles[i].color.r, FrameRedCircles[i].color.g, FrameRedCircles[i].color.b, 0);
 		}
 
-		int towerIndex1 = 0;
+		int frameIndex = 0;
 		int towerIndex2 = 0;
 		int towerIndex3 = 0;
 
@@ -311,75 +311,75 @@ public class TowerSelector : MonoBehaviour
 		{
 			if(selected[TowerSelectables[index].key])
 			{
-				names[towerIndex1].text = TowerSelectables[index].key;
+				names[frameIndex].text = TowerSelectables[index].key;
 				
-				costs[towerIndex1].text = TowerSelectables[index].cost.ToString();
+				costs[frameIndex].text = TowerSelectables[index].cost.ToString();
 				
-				SelectStatus[towerIndex1].text = "Drop";
+				SelectStatus[frameIndex].text = "Drop";
 				// Start: Change frame slot displays to show selection status and index of tower
-				DisplayedImages[towerIndex1].GetComponent<Image>().sprite = TowerSelectables[index].sprite;
-				DisplayedImages[towerIndex1].GetComponent<Image> ().color = Color.white;
-				SelectStatusFrame[towerIndex1].sprite = GrayFrame;
+				DisplayedImages[frameIndex].GetComponent<Image>().sprite = TowerSelectables[index].sprite;
+				DisplayedImages[frameIndex].GetComponent<Image> ().color = Color.white;
+				SelectStatusFrame[frameIndex].sprite = GrayFrame;
 				//End: Change frame slot displays to show selection status and index of tower
 				
 				
 				//Show that the tower is not buyable with in game currency 
-				IGCIcons[towerIndex1].color = new Color(IGCIcons[towerIndex1].color.r, IGCIcons[towerIndex1].color.g, IGCIcons[towerIndex1].color.b, 0);
+				IGCIcons[frameIndex].color = new Color(IGCIcons[frameIndex].color.r, IGCIcons[frameIndex].color.g, IGCIcons[frameIndex].color.b, 0);
 				if(newUnlockNames.Contains(TowerSelectables[index].key))
 				{
-					Exclamations[towerIndex1].color = new Color(Exclamations[towerIndex1].color.r, Exclamations[towerIndex1].color.g, Exclamations[towerIndex1].color.b,255);
+					Exclamations[frameIndex].color = new Color(Exclamations[frameIndex].color.r, Exclamations[frameIndex].color.g, Exclamations[frameIndex].color.b,255);
 				}
 				else
 				{
-					Exclamations[towerIndex1].color = new Color(Exclamations[towerIndex1].color.r, Exclamations[towerIndex1].color.g, Exclamations[towerIndex1].color.b,0);
+					Exclamations[frameIndex].color = new Color(Exclamations[frameIndex].color.r, Exclamations[frameIndex].color.g, Exclamations[frameIndex].color.b,0);
 				}
-				towerIndex1++;
+				frameIndex++;
 			}
 			else if(TowerSelectables[index].value)
 			{
-				names[towerIndex1].text = TowerSelectables[index].key;
+				names[frameIndex].text = TowerSelectables[index].key;
 				
-				costs[towerIndex1].text = TowerSelectables[index].cost.ToString();
+				costs[frameIndex].text = TowerSelectables[index].cost.ToString();
 				
-				SelectStatus[towerIndex1].text = "Add";
+				SelectStatus[frameIndex].text = "Add";
 				// Start: Change frame slot displays to show selection status and index of tower
-				DisplayedImages[towerIndex1].GetComponent<Image>().sprite = TowerSelectables[index].sprite;
-				DisplayedImages[towerIndex1].GetComponent<Image> ().color = Color.white;
-				SelectStatusFrame[towerIndex1].sprite = BlueFrame;
+				DisplayedImages[frameIndex].GetComponent<Image>().sprite = TowerSelectables[index].sprite;
+				DisplayedImages[frameIndex].GetComponent<Image> ().color = Color.white;
+				SelectStatusFrame[frameIndex].sprite = BlueFrame;
 				//End: Change frame slot displays to show selection status and index of tower
 				
 				
 				//Show that the tower is not buyable with in game currency 
-				IGCIcons[towerIndex1].color = new Color(IGCIcons[towerIndex1].color.r, IGCIcons[towerIndex1].color.g, IGCIcons[towerIndex1].color.b, 0);
+				IGCIcons[frameIndex].color = new Color(IGCIcons[frameIndex].color.r, IGCIcons[frameIndex].color.g, IGCIcons[frameIndex].color.b, 0);
 				if(newUnlockNames.Contains(TowerSelectables[index].key))
 				{
-					Exclamations[towerIndex1].color = new Color(Exclamations[towerIndex1].color.r, Exclamations[towerIndex1].color.g, Exclamations[towerIndex1].color.b,255);
+					Exclamations[frameIndex].color = new Color(Exclamations[frameIndex].color.r, Exclamations[frameIndex].color.g, Exclamations[frameIndex].color.b,255);
 				}
 				else
 				{
-					Exclamations[towerIndex1].color = new Color(Exclamations[towerIndex1].color.r, Exclamations[towerIndex1].color.g, Exclamations[towerIndex1].color.b,0);
+					Exclamations[frameIndex].color = new Color(Exclamations[frameIndex].color.r, Exclamations[frameIndex].color.g, Exclamations[frameIndex].color.b,0);
 				}
-				towerIndex1++;
+				frameIndex++;
 			}
 			else
 			{
-				names[towerIndex1].text = TowerSelectables[index].key;
+				names[frameIndex].text = TowerSelectables[index].key;
 				
-				costs[towerIndex1].text = TowerSelectables[index].cost.ToString();
+				costs[frameIndex].text = TowerSelectables[index].cost.ToString();
 				
-				SelectStatus[towerIndex1].text = TowerSelectables[index].price.ToString();
+				SelectStatus[frameIndex].text = TowerSelectables[index].price.ToString();
 				
 				// Start: Change frame slot displays to show selection status and index of tower
-				DisplayedImages[towerIndex1].GetComponent<Image>().sprite = TowerSelectables[index].sprite;
-				DisplayedImages[towerIndex1].GetComponent<Image> ().color = Color.grey;
-				SelectStatusFrame[towerIndex1].sprite = RedFrame;
+				DisplayedImages[frameIndex].GetComponent<Image>().sprite = TowerSelectables[index].sprite;
+				DisplayedImages[frameIndex].GetComponent<Image> ().color = Color.grey;
+				SelectStatusFrame[frameIndex].sprite = RedFrame;
 				//End: Change frame slot displays to show selection status and index of tower
 				
 				
 				//Show that the tower is buyable with in game currency 
-				IGCIcons[towerIndex1].color = new Color(IGCIcons[towerIndex1].color.r, IGCIcons[towerIndex1].color.g, IGCIcons[towerIndex1].color.b, 255);
-				Exclamations[towerIndex1].color = new Color(Exclamations[towerIndex1].color.r, Exclamations[towerIndex1].color.g, Exclamations[towerIndex1].color.b,0);
-				towerIndex1++;
+				IGCIcons[frameIndex].color = new Color(IGCIcons[frameIndex].color.r, IGCIcons[frameIndex].color.g, IGCIcons[frameIndex].color.b, 255);
+				Exclamations[frameIndex].color = new Color(Exclamations[frameIndex].color.r, Exclamations[frameIndex].color.g, Exclamations[frameIndex].color.b,0);
+				frameIndex++;
 			}
 		}
 		
@@ -456,13 +456,13 @@ public class TowerSelector : MonoBehaviour
 
 		if(selectedCounter > 0)
 		{
-			int adder = 0;
+			int slot = 0;
 			for(int i = 0; i < AllPowerUps.Count; i++)
 			{
 				if(PUSelected[AllPowerUps[i].name])
 				{
-					PowerUpInventory.setPowerup(adder, AllPowerUps[i].name);
-					adder++;
+					PowerUpInventory.setPowerup(slot, AllPowerUps[i].name);
+					slot++;
 				}
 			}
 		}
@@ -709,10 +709,10 @@ public class TowerSelector : MonoBehaviour
 
 	public static void AddNewTower(string name)
 	{
-		string tempString = PlayerPrefs.GetString("StoreTowers");
+		string saveString = PlayerPrefs.GetString("StoreTowers");
 		string outString = string.Empty;
 
-		if(tempString == string.Empty)
+		if(saveString == string.Empty)
 		{
 			outString += name;
 			outString += ',';
@@ -725,12 +725,12 @@ public class TowerSelector : MonoBehaviour
 		{
 			List<string> returnList = new List<string>();
 			int i = 0;
-			for(; tempString[i] != '/' && i < tempString.Length; i++)
+			for(; saveString[i] != '/' && i < saveString.Length; i++)
 			{
 				string key = string.Empty;
-				for(; tempString[i] != ','; i++)
+				for(; saveString[i] != ','; i++)
 				{
-					key += tempString[i];
+					key += saveString[i];
 				}
 				returnList.Add(key);
 			}
@@ -753,7 +753,7 @@ public class TowerSelector : MonoBehaviour
 		#region Selecting
 		if(SelectStatus[index].text == "Add")
 		{
-			if(selectedCounter >= 5 || selected[names[index].text])
+			if(selectedCounter >= NumberTowersAllowed || selected[names[index].text])
 			{
 				return;
 			}
