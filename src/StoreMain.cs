@@ -204,7 +204,7 @@ public class StoreMain : MonoBehaviour {
         SwapRight();
     }
 
-    public void LeftArrowPressed(Button rightArrow) {
+    public void LeftArrowPressed(Button leftArrow) {
         SwapLeft();
     }
 

@@ -195,7 +195,7 @@ public class UIStoreV3 : MonoBehaviour
                 SplytManager.FirstClickEvent(possibleItems[objectPressed].name + "description");
                 canFirstClick = false;
             }
-            SplytManager.ItemViewedPowerup(possibleItems[objectPressed].name, (float)possibleItems[objectPressed].cost);
+            SplytManager.ItemViewedPowerup(possibleItems[objectPressed].name, possibleItems[objectPressed].cost);
         }
     }
 
