@@ -67,10 +67,10 @@ public class AnxietyCounter : MonoBehaviour
             fmodController.getParameter("Anxiety").setValue(anxiety);
 
         //Set the size of the anxiety image
-        anxietybar.localScale = new Vector3((float)anxiety / (float)maxAnxiety, 1, 1);
+        anxietybar.localScale = new Vector3((float)anxiety / maxAnxiety, 1, 1);
 
         //Update the color of the anxiety bar
-        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (float)(maxAnxiety - 1));
+        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (maxAnxiety - 1));
 
         if (AnxietyChanged != null)
             AnxietyChanged(anxiety);
@@ -92,10 +92,10 @@ public class AnxietyCounter : MonoBehaviour
             fmodController.getParameter("Anxiety").setValue(anxiety);
 
         //Set the size of the anxiety image
-        anxietybar.localScale = new Vector3((float)anxiety / (float)maxAnxiety, 1, 1);
+        anxietybar.localScale = new Vector3((float)anxiety / maxAnxiety, 1, 1);
 
         //Update the color of the anxiety bar
-        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (float)(maxAnxiety - 1));
+        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (maxAnxiety - 1));
 
         if (anxiety >= maxAnxiety)
         {
@@ -150,7 +150,7 @@ public class AnxietyCounter : MonoBehaviour
 
     public void BossHit()
     {
-        anxiety = (int)(maxAnxiety - 1);
+        anxiety = maxAnxiety - 1;
         Increment();
     }
 
@@ -202,7 +202,7 @@ public class AnxietyCounter : MonoBehaviour
             {"caps Earned", 0},
             {"Total Caps Received", SplytManager.totalCapsUsed + CapManager.caps},
             {"Caps Leftover", CapManager.caps},
-            {"Percent Completed", ((float)(NightManager.instance.night.currentWaveIndex + 1) / (float)(NightManager.instance.night.waves.Length)) * 100},
+            {"Percent Completed", ((float)(NightManager.instance.night.currentWaveIndex + 1) / NightManager.instance.night.waves.Length) * 100},
             {"Waves Completed", (NightManager.instance.night.currentWaveIndex + 1)},
             {"Total Towers Sold", SplytManager.totalTowersSold},
             {"Total Towers Upgraded", SplytManager.totalTowersUpgraded},

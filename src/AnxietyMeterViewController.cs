@@ -32,7 +32,7 @@ public class AnxietyMeterViewController : MonoBehaviour
     {
         // Float division gives a 0-1 fraction; if maxAnxiety were 100, an anxiety of 25 would fill
         // a quarter of the bar.
-        SetAnxiety((float)anxiety / (float)AnxietyCounter.maxAnxiety);
+        SetAnxiety((float)anxiety / AnxietyCounter.maxAnxiety);
     }
 
     /// <summary>

@@ -399,7 +399,7 @@ public class GridManager : MonoBehaviour
 			GridPt start = Grid.points[startingX, startingZ];
 			// Slope of the start-to-end line in cell units, e.g. start (0,0) and end (11,8) give m
 			// = 8/11, about 0.727.
-			float m = (float)(endpt.z - start.z)/(float)(endpt.x - start.x);
+			float m = (float)(endpt.z - start.z)/(endpt.x - start.x);
 			// Only border cells, with x or z at 0 or at the upper bound, are seeded; SetAdjacency
 			// spreads the flags inward from them.
 			foreach (GridPt pt in Grid.GetPointsWithCondition (point => point.x == 0 || point.z == 0 || 

@@ -24,7 +24,7 @@ public class WaveClockViewController : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-        float fraction = (float)MonsterCounter.instance.totalCount / (float)TotalMonstersInRoom;
+        float fraction = (float)MonsterCounter.instance.totalCount / TotalMonstersInRoom;
         // Mathf.Lerp clamps the fraction; with 10 of 20 monsters and the default angles, the arrow
         // sits at -20 degrees.
         Arrow.transform.localEulerAngles= new Vector3(0, 0, Mathf.Lerp(BeginRotation, EndRotation, fraction));
