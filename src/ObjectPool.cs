@@ -50,7 +50,7 @@ public class ObjectPool : MonoBehaviour {
 		}
 
 		for (int i = 0; i < poolSize; i++) {
-			GameObject obj = Instantiate(prefab) as GameObject;
+			GameObject obj = Instantiate(prefab);
 			obj.SetActive(false);
 			objects.AddFirst(new PoolEntry(obj, 0.0f));
 		}
@@ -62,7 +62,7 @@ public class ObjectPool : MonoBehaviour {
 			if(obj.instance == null) {
 				// A destroyed instance is replaced with a fresh inactive one, so the pool keeps
 				// its size.
-				obj.instance = Instantiate(prefab) as GameObject;
+				obj.instance = Instantiate(prefab);
 				obj.instance.SetActive(false);
 				obj.timeActive = 0.0f;
 			}
