@@ -407,43 +407,43 @@ public class RegularWave:Wave {
 
         float rand = (float)(randomGen.NextDouble());
 
-        GameObject obj = null;
+        GameObject monster = null;
 
         // Types are checked in this cumulative order, which differs from the order TotalMonsters
         // sums them in.
         if (rand < dustBunnyPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("DustBunny"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("DustBunny"), NightManager.instance.night.spawnBounds);
             waveNumbers.DustBunny--;
         } else if (rand < dustBunnyPercentage + spiderPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("Spider"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("Spider"), NightManager.instance.night.spawnBounds);
             waveNumbers.Spider--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("SockWorm"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("SockWorm"), NightManager.instance.night.spawnBounds);
             waveNumbers.SockWorm--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage + combatPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("Combat"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("Combat"), NightManager.instance.night.spawnBounds);
             waveNumbers.ComBat--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage + combatPercentage + chatterboxPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("Chatterbox"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("Chatterbox"), NightManager.instance.night.spawnBounds);
             waveNumbers.Chatterbox--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage + combatPercentage + chatterboxPercentage + tshellPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("Tortoiseshell"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("Tortoiseshell"), NightManager.instance.night.spawnBounds);
             waveNumbers.Tortoiseshell--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage + combatPercentage + chatterboxPercentage + tshellPercentage + jesterPercentage) {
-            obj= Spawn(MonsterManager.instance.GetPrefab("Jester"), NightManager.instance.night.spawnBounds);
+            monster= Spawn(MonsterManager.instance.GetPrefab("Jester"), NightManager.instance.night.spawnBounds);
             waveNumbers.Jester--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage + combatPercentage + chatterboxPercentage + tshellPercentage + jesterPercentage + goolPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("Gool"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("Gool"), NightManager.instance.night.spawnBounds);
             waveNumbers.Gool--;
         } else if (rand < dustBunnyPercentage + spiderPercentage + sockWormPercentage + combatPercentage + chatterboxPercentage + tshellPercentage + jesterPercentage + goolPercentage + toothfairyPercentage) {
-            obj = Spawn(MonsterManager.instance.GetPrefab("Fairy"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("Fairy"), NightManager.instance.night.spawnBounds);
             waveNumbers.ToothFairy -= 1;
         }else{
-            obj = Spawn(MonsterManager.instance.GetPrefab("DustMonster"), NightManager.instance.night.spawnBounds);
+            monster = Spawn(MonsterManager.instance.GetPrefab("DustMonster"), NightManager.instance.night.spawnBounds);
             waveNumbers.ToothFairy -= 1;
         }
 
-        MonsterHealth mHealth = obj.GetComponent<MonsterHealth>();
+        MonsterHealth mHealth = monster.GetComponent<MonsterHealth>();
 
         // Example: index 3 with multiplier 1.2 gives 1.2^3 ≈ 1.73. Index 8 is capped at 5, giving
         // about 2.49.
@@ -534,9 +534,7 @@ public class Wave {
             + Vector3.up * UnityEngine.Random.Range(-1f, 1f) * spawnBound.extents.y
             + Vector3.forward * UnityEngine.Random.Range(-1f, 1f) * spawnBound.extents.z;
 
-        GameObject go = UnityEngine.Object.Instantiate(monster, position, Quaternion.identity);
-
-        return go;
+        return UnityEngine.Object.Instantiate(monster, position, Quaternion.identity);
     }
 }
 #endregion
