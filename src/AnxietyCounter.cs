@@ -131,9 +131,9 @@ public class AnxietyCounter : MonoBehaviour
                 AudioSource nervous = GameObject.Find("CaseyWhimper").GetComponent<AudioSource>();
                 nervous.volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
                 nervous.GetComponent<AudioSource>().Play();
-                AudioSource a = GameObject.Find("CaseyScream").GetComponent<AudioSource>();
-                a.volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
-                a.GetComponent<AudioSource>().Play();
+                AudioSource scream = GameObject.Find("CaseyScream").GetComponent<AudioSource>();
+                scream.volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
+                scream.GetComponent<AudioSource>().Play();
             }
         }
     }
