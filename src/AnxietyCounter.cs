@@ -256,8 +256,7 @@ public class AnxietyCounter : MonoBehaviour
     {
         if (gameOver)
         {
-            float normalFromOffset = 1f - (Time.realtimeSinceStartup - timeOffset) * 2;
-            float boxOffset = Mathf.Pow(Mathf.Clamp01(normalFromOffset), 2);
+            float boxOffset = Mathf.Pow(Mathf.Clamp01(1f - (Time.realtimeSinceStartup - timeOffset) * 2), 2);
             float buttonOffer1 = Mathf.Pow(Mathf.Clamp01(1.2f - (Time.realtimeSinceStartup - timeOffset) * 2), 2);
             float buttonOffer2 = Mathf.Pow(Mathf.Clamp01(1.4f - (Time.realtimeSinceStartup - timeOffset) * 2), 2);
             GUI.skin = skin;
