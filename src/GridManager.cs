@@ -57,9 +57,9 @@ public class GridManager : MonoBehaviour
 
 		// Removes every LineRenderer already in the scene before the new ones below are made, so
 		// leftover path lines do not stay visible.
-		foreach (LineRenderer x in FindObjectsOfType<LineRenderer>())
+		foreach (LineRenderer line in FindObjectsOfType<LineRenderer>())
 		{
-			Destroy(x.gameObject);
+			Destroy(line.gameObject);
 		}
 
 		//Create as much space for the paths as necessary
@@ -71,9 +71,9 @@ public class GridManager : MonoBehaviour
 		lineRenderers = new GameObject[paths.Length];
 		for (int i = 0; i < paths.Length; i++)
 		{
-			GameObject x = Instantiate(lineRenderPrefab);
-			x.GetComponent<LineRenderer>().useWorldSpace = true;
-			lineRenderers[i] = x;
+			GameObject line = Instantiate(lineRenderPrefab);
+			line.GetComponent<LineRenderer>().useWorldSpace = true;
+			lineRenderers[i] = line;
 		}
 		
 		// Grid.points is allocated here and again inside GetFloorGridpoints, which fills it; the
