@@ -58,28 +58,28 @@ public class ObjectPool : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		foreach (PoolEntry obj in objects) {
-			if(obj.instance == null) {
+		foreach (PoolEntry entry in objects) {
+			if(entry.instance == null) {
 				// A destroyed instance is replaced with a fresh inactive one, so the pool keeps
 				// its size.
-				obj.instance = Instantiate(prefab);
-				obj.instance.SetActive(false);
-				obj.timeActive = 0.0f;
+				entry.instance = Instantiate(prefab);
+				entry.instance.SetActive(false);
+				entry.timeActive = 0.0f;
 			}
 
-			if(obj.instance.activeInHierarchy == true) {
+			if(entry.instance.activeInHierarchy == true) {
 				// Unscaled mode divides out the time scale: a delta of 0.01 at scale 0.5 adds
 				// 0.02, so an effect lasts maxTime real seconds during slow motion.
 				if(unscaledTime && Time.timeScale != 0.0f) {
-					obj.timeActive += Time.deltaTime / Time.timeScale;
+					entry.timeActive += Time.deltaTime / Time.timeScale;
 				}
 				else {
-					obj.timeActive += Time.deltaTime;
+					entry.timeActive += Time.deltaTime;
 				}
 
-				if(obj.timeActive >= maxTime) {
-					obj.instance.SetActive(false);
-					obj.timeActive = 0.0f;
+				if(entry.timeActive >= maxTime) {
+					entry.instance.SetActive(false);
+					entry.timeActive = 0.0f;
 				}
 			}
 		}
@@ -109,11 +109,11 @@ public class ObjectPool : MonoBehaviour {
 
 		GameObject retObj = null;
 
-		foreach (PoolEntry obj in objects) {
+		foreach (PoolEntry entry in objects) {
 			// An entry is free only when it is inactive with time 0, which Update and AddBack both
 			// restore. If nothing is free, the caller gets null.
-			if (obj.timeActive == 0.0f && obj.instance.activeInHierarchy == false) {
-				retObj = obj.instance;
+			if (entry.timeActive == 0.0f && entry.instance.activeInHierarchy == false) {
+				retObj = entry.instance;
 				break;
 			}
 		}
