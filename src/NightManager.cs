@@ -175,9 +175,9 @@ public class NightManager : MonoBehaviour {
 	void Update() {
 		if(AnxietyCounter.instance.anxiety < 10) {
 			float monsterProgress = float.NegativeInfinity;
-			foreach(MonsterMovement go in FindObjectsOfType<MonsterMovement>()) {
-				if(go.transform.position.x > monsterProgress)
-					monsterProgress = go.transform.position.x;
+			foreach(MonsterMovement monster in FindObjectsOfType<MonsterMovement>()) {
+				if(monster.transform.position.x > monsterProgress)
+					monsterProgress = monster.transform.position.x;
 			}
 			if(monsterProgress == float.NegativeInfinity)
 				fmodController.getParameter("enemyPrescence").setValue(0);
