@@ -8,10 +8,10 @@ public class SmokeParticle : MonoBehaviour {
 	private void Start () {
         yVelocity = 2;
         deathTimer = 0.5f;
-        int rand = Random.Range(0, 359);
-        float rand2 = Random.Range(0, 100) / 100f;
-        GetComponent<SpriteRenderer>().color = new Vector4(rand2, rand2 ,rand2, 1);
-        transform.Rotate(Vector3.right * rand);
+        int angle = Random.Range(0, 359);
+        float grey = Random.Range(0, 100) / 100f;
+        GetComponent<SpriteRenderer>().color = new Vector4(grey, grey ,grey, 1);
+        transform.Rotate(Vector3.right * angle);
 	}
 	
 	// Update is called once per frame
