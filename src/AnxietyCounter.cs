@@ -67,10 +67,10 @@ public class AnxietyCounter : MonoBehaviour
             fmodController.getParameter("Anxiety").setValue(anxiety);
 
         //Set the size of the anxiety image
-        anxietybar.localScale = new Vector3((float)anxiety / (float)maxAnxiety, 1, 1);
+        anxietybar.localScale = new Vector3((float)anxiety / maxAnxiety, 1, 1);
 
         //Update the color of the anxiety bar
-        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (float)(maxAnxiety - 1));
+        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (maxAnxiety - 1));
 
         if (AnxietyChanged != null)
             AnxietyChanged(anxiety);
@@ -92,10 +92,10 @@ public class AnxietyCounter : MonoBehaviour
             fmodController.getParameter("Anxiety").setValue(anxiety);
 
         //Set the size of the anxiety image
-        anxietybar.localScale = new Vector3((float)anxiety / (float)maxAnxiety, 1, 1);
+        anxietybar.localScale = new Vector3((float)anxiety / maxAnxiety, 1, 1);
 
         //Update the color of the anxiety bar
-        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (float)(maxAnxiety - 1));
+        anxietybar.GetChild(0).GetComponent<Renderer>().material.color = Color.Lerp(Color.blue, Color.red, (float)(anxiety - 1) / (maxAnxiety - 1));
 
         if (anxiety >= maxAnxiety)
         {
@@ -131,9 +131,9 @@ public class AnxietyCounter : MonoBehaviour
                 AudioSource nervous = GameObject.Find("CaseyWhimper").GetComponent<AudioSource>();
                 nervous.volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
                 nervous.GetComponent<AudioSource>().Play();
-                AudioSource a = GameObject.Find("CaseyScream").GetComponent<AudioSource>();
-                a.volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
-                a.GetComponent<AudioSource>().Play();
+                AudioSource scream = GameObject.Find("CaseyScream").GetComponent<AudioSource>();
+                scream.volume = OptionsManager.instance.masterVolume * OptionsManager.instance.effectsVolume;
+                scream.GetComponent<AudioSource>().Play();
             }
         }
     }
@@ -150,7 +150,7 @@ public class AnxietyCounter : MonoBehaviour
 
     public void BossHit()
     {
-        anxiety = (int)(maxAnxiety - 1);
+        anxiety = maxAnxiety - 1;
         Increment();
     }
 
@@ -202,7 +202,7 @@ public class AnxietyCounter : MonoBehaviour
             {"caps Earned", 0},
             {"Total Caps Received", SplytManager.totalCapsUsed + CapManager.caps},
             {"Caps Leftover", CapManager.caps},
-            {"Percent Completed", ((float)(NightManager.instance.night.currentWaveIndex + 1) / (float)(NightManager.instance.night.waves.Length)) * 100},
+            {"Percent Completed", ((float)(NightManager.instance.night.currentWaveIndex + 1) / NightManager.instance.night.waves.Length) * 100},
             {"Waves Completed", (NightManager.instance.night.currentWaveIndex + 1)},
             {"Total Towers Sold", SplytManager.totalTowersSold},
             {"Total Towers Upgraded", SplytManager.totalTowersUpgraded},
@@ -256,8 +256,7 @@ public class AnxietyCounter : MonoBehaviour
     {
         if (gameOver)
         {
-            float normalFromOffset = 1f - (Time.realtimeSinceStartup - timeOffset) * 2;
-            float boxOffset = Mathf.Pow(Mathf.Clamp01(normalFromOffset), 2);
+            float boxOffset = Mathf.Pow(Mathf.Clamp01(1f - (Time.realtimeSinceStartup - timeOffset) * 2), 2);
             float buttonOffer1 = Mathf.Pow(Mathf.Clamp01(1.2f - (Time.realtimeSinceStartup - timeOffset) * 2), 2);
             float buttonOffer2 = Mathf.Pow(Mathf.Clamp01(1.4f - (Time.realtimeSinceStartup - timeOffset) * 2), 2);
             GUI.skin = skin;

@@ -57,9 +57,9 @@ public class GridManager : MonoBehaviour
 
 		// Removes every LineRenderer already in the scene before the new ones below are made, so
 		// leftover path lines do not stay visible.
-		foreach (LineRenderer x in FindObjectsOfType<LineRenderer>())
+		foreach (LineRenderer line in FindObjectsOfType<LineRenderer>())
 		{
-			Destroy(x.gameObject);
+			Destroy(line.gameObject);
 		}
 
 		//Create as much space for the paths as necessary
@@ -71,9 +71,9 @@ public class GridManager : MonoBehaviour
 		lineRenderers = new GameObject[paths.Length];
 		for (int i = 0; i < paths.Length; i++)
 		{
-			GameObject x = Instantiate(lineRenderPrefab) as GameObject;
-			x.GetComponent<LineRenderer>().useWorldSpace = true;
-			lineRenderers[i] = x;
+			GameObject line = Instantiate(lineRenderPrefab);
+			line.GetComponent<LineRenderer>().useWorldSpace = true;
+			lineRenderers[i] = line;
 		}
 		
 		// Grid.points is allocated here and again inside GetFloorGridpoints, which fills it; the
@@ -91,7 +91,7 @@ public class GridManager : MonoBehaviour
 		foreach (GridPt point in Grid.points)
 		{
 			// Each indicator sits 0.1 above its cell, rotated 90 degrees about the x axis.
-			point.indicator = Instantiate (placeIndicator, point.position + new Vector3 (0, 0.1f, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+			point.indicator = Instantiate (placeIndicator, point.position + new Vector3 (0, 0.1f, 0), Quaternion.Euler (90, 0, 0));
 		}
 
 		// Runs after the indicators exist, because CalculateAdjacency can set GridPt.forbidden,
@@ -399,7 +399,7 @@ public class GridManager : MonoBehaviour
 			GridPt start = Grid.points[startingX, startingZ];
 			// Slope of the start-to-end line in cell units, e.g. start (0,0) and end (11,8) give m
 			// = 8/11, about 0.727.
-			float m = (float)(endpt.z - start.z)/(float)(endpt.x - start.x);
+			float m = (float)(endpt.z - start.z)/(endpt.x - start.x);
 			// Only border cells, with x or z at 0 or at the upper bound, are seeded; SetAdjacency
 			// spreads the flags inward from them.
 			foreach (GridPt pt in Grid.GetPointsWithCondition (point => point.x == 0 || point.z == 0 || 
