@@ -71,7 +71,7 @@ public class GridManager : MonoBehaviour
 		lineRenderers = new GameObject[paths.Length];
 		for (int i = 0; i < paths.Length; i++)
 		{
-			GameObject line = Instantiate(lineRenderPrefab);
+			GameObject line = Instantiate(lineRenderPrefab) as GameObject;
 			line.GetComponent<LineRenderer>().useWorldSpace = true;
 			lineRenderers[i] = line;
 		}
@@ -91,7 +91,7 @@ public class GridManager : MonoBehaviour
 		foreach (GridPt point in Grid.points)
 		{
 			// Each indicator sits 0.1 above its cell, rotated 90 degrees about the x axis.
-			point.indicator = Instantiate (placeIndicator, point.position + new Vector3 (0, 0.1f, 0), Quaternion.Euler (90, 0, 0));
+			point.indicator = Instantiate (placeIndicator, point.position + new Vector3 (0, 0.1f, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
 		}
 
 		// Runs after the indicators exist, because CalculateAdjacency can set GridPt.forbidden,

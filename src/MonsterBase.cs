@@ -124,7 +124,7 @@ public class MonsterBase : MonoBehaviour {
     {
 		monsterCounter.Increment();
 
-		GameObject deathSound = Instantiate(deathObject, transform.position, Quaternion.identity);
+		GameObject deathSound = Instantiate(deathObject, transform.position, Quaternion.identity) as GameObject;
 		if(deathSounds.Length > 0)
 		{
 			deathSound.GetComponent<AudioSource>().clip = deathSounds[Random.Range(0, deathSounds.Length)];

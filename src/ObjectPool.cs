@@ -50,7 +50,7 @@ public class ObjectPool : MonoBehaviour {
 		}
 
 		for (int i = 0; i < poolSize; i++) {
-			GameObject obj = Instantiate(prefab);
+			GameObject obj = Instantiate(prefab) as GameObject;
 			obj.SetActive(false);
 			objects.AddFirst(new PoolEntry(obj, 0.0f));
 		}
@@ -62,7 +62,7 @@ public class ObjectPool : MonoBehaviour {
 			if(entry.instance == null) {
 				// A destroyed instance is replaced with a fresh inactive one, so the pool keeps
 				// its size.
-				entry.instance = Instantiate(prefab);
+				entry.instance = Instantiate(prefab) as GameObject;
 				entry.instance.SetActive(false);
 				entry.timeActive = 0.0f;
 			}

@@ -534,7 +534,7 @@ public class Wave {
             + Vector3.up * UnityEngine.Random.Range(-1f, 1f) * spawnBound.extents.y
             + Vector3.forward * UnityEngine.Random.Range(-1f, 1f) * spawnBound.extents.z;
 
-        return UnityEngine.Object.Instantiate(monster, position, Quaternion.identity);
+        return UnityEngine.Object.Instantiate(monster, position, Quaternion.identity) as GameObject;
     }
 }
 #endregion
