@@ -37,8 +37,8 @@ public class PowerUpBtnController : MonoBehaviour
     {
         // PlayerPrefs.GetInt returns 0 for a missing key, so a power-up with no stored count shows
         // 0 and is disabled.
-        int id = PlayerPrefs.GetInt(PlayerPrefID);
-        if (id <= 0)
+        int count = PlayerPrefs.GetInt(PlayerPrefID);
+        if (count <= 0)
         {
             ButtonComp.interactable = false;
             CountText.text = "0";
@@ -46,7 +46,7 @@ public class PowerUpBtnController : MonoBehaviour
         else
         {
             ButtonComp.interactable = true;
-            CountText.text = id.ToString();
+            CountText.text = count.ToString();
         }
     }
     /// <summary>

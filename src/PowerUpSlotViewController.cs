@@ -71,8 +71,8 @@ public class PowerUpSlotViewController : MonoBehaviour
         
         // Reads the count stored under the power-up's own key; a missing key gives 0 and disables
         // the button.
-        int id = PlayerPrefs.GetInt(powerUp.PlayerPrefID);
-        if (id <= 0)
+        int count = PlayerPrefs.GetInt(powerUp.PlayerPrefID);
+        if (count <= 0)
         {
             ButtonComp.interactable = false;
             CountText.text = "0";
@@ -80,7 +80,7 @@ public class PowerUpSlotViewController : MonoBehaviour
         else
         {
             ButtonComp.interactable = true;
-            CountText.text = id.ToString();
+            CountText.text = count.ToString();
         }
 	}
 }
