@@ -160,8 +160,8 @@ public class TowerPlacement : MonoBehaviour
 	}
 
 	public void ForceDestory(TowerBase tower) {
-		int gridX = (int)Mathf.RoundToInt(tower.transform.position.x);
-		int gridZ = (int)Mathf.RoundToInt(tower.transform.position.z);
+		int gridX = Mathf.RoundToInt(tower.transform.position.x);
+		int gridZ = Mathf.RoundToInt(tower.transform.position.z);
 		Grid.points[gridX, gridZ].occupied = false;
 		OnTowerChange(tower);
 		Destroy(tower.gameObject);
@@ -365,7 +365,7 @@ public class TowerPlacement : MonoBehaviour
 			}
 			
 			towerHighlight.transform.position = new Vector3(0, 100f, 0);
-			foreach(TowerUI tower in FindObjectsOfType<TowerUI>() as TowerUI[]) {
+			foreach(TowerUI tower in FindObjectsOfType<TowerUI>()) {
 				if(CapManager.caps < TowerManager.instance.GetCost(tower.name)) {
 					tower.SetColor(Color.black);
 				}
@@ -385,7 +385,7 @@ public class TowerPlacement : MonoBehaviour
 		lastX = -1;
 		lastZ = -1;
 		GridPt changedPoint = null;
-		placedTowers = FindObjectsOfType<TowerBase>() as TowerBase[];
+		placedTowers = FindObjectsOfType<TowerBase>();
 		int x = Mathf.Clamp(Mathf.RoundToInt(changedTower.transform.position.x), 0, Grid.points.GetUpperBound(0));	
 		int z = Mathf.Clamp(Mathf.RoundToInt(changedTower.transform.position.z), 0, Grid.points.GetUpperBound(1));
 		changedPoint = Grid.points[x,z];
