@@ -43,8 +43,8 @@ public class LightHouse : TowerBase {
 
             if(timesinceLastDamage >= this.fireDelay)
             {
-                Collider[] colliders2 = Physics.OverlapSphere(lightLocations[upgradeCount].transform.position, lightRange[upgradeCount]);
-                foreach (Collider col in colliders2)
+                Collider[] colliders = Physics.OverlapSphere(lightLocations[upgradeCount].transform.position, lightRange[upgradeCount]);
+                foreach (Collider col in colliders)
                 {
                     if (col.tag == this.monsterTag)
                     {
