@@ -69,15 +69,15 @@ public class TowerManager : MonoBehaviour {
 		}
 
 		float xOffset = 1 - iconWidth * (numUnlocked - iconPosition.x);
-		float diagPixels = 7f;
+		float diagInches = 7f;
 
 		if(Screen.dpi > 0f){
-			diagPixels = Mathf.Sqrt(Mathf.Pow ((Screen.height / Screen.dpi), 2) + Mathf.Pow((Screen.width / Screen.dpi), 2));
+			diagInches = Mathf.Sqrt(Mathf.Pow ((Screen.height / Screen.dpi), 2) + Mathf.Pow((Screen.width / Screen.dpi), 2));
 		}
 		
-		if(diagPixels <= 5f){
+		if(diagInches <= 5f){
 			xOffset = 1 - iconWidth * (numUnlocked - iconPosition.x) * 1.25f;
-		}else if(diagPixels <= 7f){
+		}else if(diagInches <= 7f){
 			xOffset = 1 - iconWidth * (numUnlocked - iconPosition.x) * 1.2f;
 		}	
 
