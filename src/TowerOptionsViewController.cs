@@ -21,20 +21,20 @@ public class TowerOptionsViewController : MonoBehaviour {
     // Use this for initialization
     void Start () {
         TowerManager tm = FindObjectOfType<TowerManager>();
-        Tower[] array = tm.towerUnlocks;
+        Tower[] towers = tm.towerUnlocks;
         // Clamps to the list: with three unlocks, options 0-2 get towers and options 3-4 are
         // hidden.
         int amountOfTowers = MaxOptions;
-        if (array.Length < amountOfTowers)
+        if (towers.Length < amountOfTowers)
         {
-            amountOfTowers = array.Length;
+            amountOfTowers = towers.Length;
         }
         int count = 0;
         for (int i = 0; i < Options.Length; i++)
         {
             if (count < amountOfTowers)
             {
-                Options[i].Init(array[i]);
+                Options[i].Init(towers[i]);
                 count++;
             }
             // if more options than available
