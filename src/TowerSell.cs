@@ -68,15 +68,15 @@ public class TowerSell : TowerMenu {
 
 				// Converts local position, in half-screen-height units, to GUI pixels. On
 				// 1000x800, x 0.2 gives 500 + 80 = 580 and y 0.5 gives 400 - 200 = 200.
-				float top = Screen.width/2 + transform.localPosition.x * Screen.height/2;
-				float bottom = Screen.height/2 - transform.localPosition.y * Screen.height/2;
+				float left = Screen.width/2 + transform.localPosition.x * Screen.height/2;
+				float top = Screen.height/2 - transform.localPosition.y * Screen.height/2;
 
 				styleText.fontSize = Mathf.RoundToInt(scale * 32);
 
-                GUI.Label(new Rect(top - 40 * scale, bottom + 20 * scale, 100 * scale, 50 * scale), coinBackground); 
+                GUI.Label(new Rect(left - 40 * scale, top + 20 * scale, 100 * scale, 50 * scale), coinBackground); 
                 // The refund is the cost times CapManager.percentageBack, floored: at 0.75 a cost
                 // of 100 shows 75 and a cost of 99 shows 74.
-                GUI.Label(new Rect(top + 4 * scale, bottom + 29 * scale, 100 * scale, 50 * scale), Mathf.FloorToInt(TowerManager.instance.GetCost(towerBase.towerName) * CapManager.percentageBack).ToString(), styleText);
+                GUI.Label(new Rect(left + 4 * scale, top + 29 * scale, 100 * scale, 50 * scale), Mathf.FloorToInt(TowerManager.instance.GetCost(towerBase.towerName) * CapManager.percentageBack).ToString(), styleText);
 			}
 		}
 	}

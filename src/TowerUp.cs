@@ -68,20 +68,20 @@ public class TowerUp : TowerMenu {
 
 				float scale = 0.001f * Screen.height;
 
-				float top = Screen.width/2 + transform.localPosition.x * Screen.height/2;
-				float bottom = Screen.height/2 - transform.localPosition.y * Screen.height/2;
+				float left = Screen.width/2 + transform.localPosition.x * Screen.height/2;
+				float top = Screen.height/2 - transform.localPosition.y * Screen.height/2;
 
 				styleText.fontSize = Mathf.RoundToInt(scale * 32);
 
                 if (towerBase.upgradeCount >= towerBase.upgrades.Length)
                 {
-                    GUI.Label(new Rect(top - 40 * scale, bottom + 20 * scale, 100 * scale, 50 * scale), coinBackground);
-                    GUI.Label(new Rect(top + 4 * scale, bottom + 29 * scale, 100 * scale, 50 * scale), "max", styleText);
+                    GUI.Label(new Rect(left - 40 * scale, top + 20 * scale, 100 * scale, 50 * scale), coinBackground);
+                    GUI.Label(new Rect(left + 4 * scale, top + 29 * scale, 100 * scale, 50 * scale), "max", styleText);
                 }
                 else
                 {
-                    GUI.Label(new Rect(top - 40 * scale, bottom + 20 * scale, 100 * scale, 50 * scale), coinBackground); 
-                    GUI.Label(new Rect(top + 4 * scale, bottom + 29 * scale, 100 * scale, 50 * scale), towerBase.upgrades[towerBase.upgradeCount].cost.ToString(), styleText);
+                    GUI.Label(new Rect(left - 40 * scale, top + 20 * scale, 100 * scale, 50 * scale), coinBackground); 
+                    GUI.Label(new Rect(left + 4 * scale, top + 29 * scale, 100 * scale, 50 * scale), towerBase.upgrades[towerBase.upgradeCount].cost.ToString(), styleText);
 				}
 			}
 		}
