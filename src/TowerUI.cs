@@ -28,8 +28,7 @@ public class TowerUI : UIElement
 		// position is normalised with y counted from the top, hence 1 - y; (0.1, 0.2) on 1000x800
 		// gives screen (100, 640), one unit ahead of the camera.
 		Vector3 screenPos = new Vector3(position.x * Screen.width, (1f-position.y) * Screen.height, 0f);
-		Vector3 newWolrdPos = UICam.ScreenToWorldPoint(screenPos) + UICam.transform.forward;
-		transform.position = newWolrdPos;
+		transform.position = UICam.ScreenToWorldPoint(screenPos) + UICam.transform.forward;
 		
 		transform.localScale = new Vector3(maxSize.x * 2, maxSize.y * 2, 1f);
 	}
